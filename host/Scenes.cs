@@ -1,0 +1,250 @@
+// The scenes that the Unity editor would have made: for each scene, the objects that its scripts
+// look up or bind and nothing else, and the prefabs that Resources.Load asks for.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.Scenes["MainMenu"] = MainMenu;
+        Engine.Scenes["GPService"] = GPService;
+        Engine.Scenes["PlayerSelection"] = PlayerSelection;
+        Engine.Scenes["Tutorial"] = () => Tutorial(false);
+        Engine.Scenes["Tutorial_TimeAttack"] = () => Tutorial(true);
+        Engine.Scenes["Options"] = Options;
+        Engine.Scenes["Achievements"] = Achievements;
+        Engine.Scenes["Credits"] = Credits;
+    }
+
+    private static GameObject Make(string name, float x = 0f, float y = 0f, GameObject parent = null, string tag = "Untagged")
+    {
+        GameObject go = new GameObject(name) { tag = tag };
+        if (parent != null)
+        {
+            go.transform.parent = parent.transform;
+        }
+        go.transform.localPosition = new Vector3(x, y, 0f);
+        return go;
+    }
+
+    private static GameObject Inactive(string name, GameObject parent = null)
+    {
+        GameObject go = Make(name, 0f, 0f, parent);
+        go.SetActive(false);
+        return go;
+    }
+
+    private static Text Label(string name, GameObject parent = null)
+    {
+        return Make(name, 0f, 0f, parent).AddComponent<Text>();
+    }
+
+    private static BoxCollider2D Box(GameObject go, float width, float height, bool trigger = false)
+    {
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    /// <summary>
+    /// A blank sprite with the name the scene's art would have.
+    /// </summary>
+    private static Sprite Blank(string name)
+    {
+        Sprite sprite = (Sprite)Object.Instantiate(Resources.Load<Sprite>("Sprites/sprite_cube"));
+        sprite.name = name;
+        return sprite;
+    }
+
+    private static SpriteRenderer Renderer(GameObject go, Sprite sprite)
+    {
+        SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
+        renderer.sprite = sprite;
+        return renderer;
+    }
+
+    private static GameObject MainCamera()
+    {
+        GameObject camera = Make("Camera", 0f, 0f, null, "MainCamera");
+        camera.transform.position = new Vector3(0f, 0f, -10f);
+        camera.AddComponent<Camera>();
+        return camera;
+    }
+
+    private static void Analytics()
+    {
+        GameObject go = Make("GoogleAnalytics", 0f, 0f, null, "GoogleAnalytics");
+        go.AddComponent<Lev5GAScript>().googleAnalytics = go.AddComponent<GoogleAnalyticsV3>();
+    }
+
+    private static Lev5MenuScript Canvas()
+    {
+        return Make("Canvas", 0f, 0f, null, "Canvas").AddComponent<Lev5MenuScript>();
+    }
+
+    private static void MainMenu()
+    {
+        GameObject camera = MainCamera();
+        Lev5MainSceneScript main = camera.AddComponent<Lev5MainSceneScript>();
+        main.LoadingPanelUI = Inactive("LoadingPanel");
+        main.LoadingProgressUI = Label("LoadingProgress", main.LoadingPanelUI);
+        main.BackgroundLeft = Make("BackgroundLeft", -1.5f, 0f);
+        main.BackgroundRight = Make("BackgroundRight", 1.5f, 0f);
+        Renderer(main.BackgroundLeft, Blank("background"));
+        Renderer(main.BackgroundRight, Blank("background"));
+        main.listBackgroundColors = new List<Color>
+        {
+            Lev5UtilityScript.ConvertColor(238f, 68f, 68f, 255f),
+            Lev5UtilityScript.ConvertColor(124f, 201f, 124f, 255f),
+            Lev5UtilityScript.ConvertColor(253f, 191f, 128f, 255f),
+            Lev5UtilityScript.ConvertColor(61f, 125f, 171f, 255f)
+        };
+
+        main.StartMenu = MenuItem("MenuStart", 0f, -8f);
+        main.PowerUpsMenu = MenuItem("MenuPowerUps", 0f, -8f);
+        main.LeaderBoardMenu = MenuItem("MenuLeaderboard", 0f, -8f);
+        main.OptionMenu = MenuItem("MenuOption", 0f, -8f);
+        main.QuitMenu = MenuItem("MenuQuit", 0f, -8f);
+        main.ArcadeMenu = MenuItem("MenuArcade", 0f, -8f);
+        main.TimeAttackMenu = MenuItem("MenuTimeAttack", 0f, -8f);
+        main.BackMenu = MenuItem("MenuBack", 0f, -8f);
+        main.ChallengeMenu = MenuItem("MenuChallenges", -2.2f, 4.3f);
+        MenuItem("MenuCredits", 2.2f, 4.3f);
+        foreach (GameObject item in new[] { main.StartMenu, main.QuitMenu, main.ArcadeMenu })
+        {
+            Lev5MenuButtonScript button = item.AddComponent<Lev5MenuButtonScript>();
+            button.LoadingPanelUI = main.LoadingPanelUI;
+            button.LoadingProgressUI = main.LoadingProgressUI;
+        }
+
+        main.ScrollingItem1 = Make("ScrollingItem1", -38.9f, 14.2f);
+        main.ScrollingItem2 = Make("ScrollingItem2", -1.53f, 2.58f);
+
+        main.GooglePlayUI = Label("GooglePlayStatus");
+        main.GooglePlayPanelUI = Make("GooglePlayPanel");
+        Label("SignInMessage", main.GooglePlayPanelUI).gameObject.AddComponent<Lev5LanguageScript>().UiTextKey = "SignInMessage";
+        main.GooglePlayStillLoadingUI = Inactive("GooglePlayStillLoading");
+        main.GooglePlayBadgeUI = Make("GooglePlayBadge");
+        main.GooglePlayBadgeNumberUI = Make("GooglePlayBadgeNumber", 0f, 0f, main.GooglePlayBadgeUI);
+
+        Make("Version").AddComponent<Lev5VersionScript>().VersionTextUI = Label("VersionText");
+    }
+
+    /// <summary>
+    /// A tappable menu item with its English and Italian sprites.
+    /// </summary>
+    private static GameObject MenuItem(string name, float x, float y)
+    {
+        GameObject item = Make(name, x, y);
+        Box(item, 3f, 1.2f);
+        Renderer(Make(name + "_EN", 0f, 0f, item, "MenuItems"), Blank(name + "_EN"));
+        Renderer(Make(name + "_IT", 0f, 0f, item, "MenuItems"), Blank(name + "_IT"));
+        return item;
+    }
+
+    private static void GPService()
+    {
+        MainCamera();
+        Make("GPService").AddComponent<Lev5GPServiceScript>().mStatusText = Label("StatusText");
+    }
+
+    private static void PlayerSelection()
+    {
+        Analytics();
+        GameObject camera = MainCamera();
+        camera.AddComponent<AudioSource>();
+        Lev5PlayerSelectionScript selection = camera.AddComponent<Lev5PlayerSelectionScript>();
+        selection.LoadingPanelUI = Inactive("LoadingPanel");
+        selection.LoadingProgressUI = Label("LoadingProgress", selection.LoadingPanelUI);
+        selection.PlayerScroller = Make("PlayerScroller");
+        for (int i = 1; i <= 12; i++)
+        {
+            GameObject hero = Make("ChoosePlayer" + i, 4f * (i - 1), 0f, selection.PlayerScroller);
+            Renderer(hero, Blank("Cartoon_Player" + i));
+            Box(hero, 2f, 2f);
+            Engine.SetClip(hero.AddComponent<Animator>(), "ShowAnimation", 1f, "AnimationEnd");
+            Lev5PlayerSelectionScript own = hero.AddComponent<Lev5PlayerSelectionScript>();
+            own.LoadingPanelUI = selection.LoadingPanelUI;
+            own.LoadingProgressUI = selection.LoadingProgressUI;
+        }
+        selection.PlayerNameTextUI = Label("PlayerName");
+        selection.BottomText = Label("BottomText");
+        selection.BtnLeft = Make("ArrowLeft", -2.4f, 0f).AddComponent<Button>();
+        selection.BtnRight = Make("ArrowRight", 2.4f, 0f).AddComponent<Button>();
+    }
+
+    private static void Tutorial(bool timeAttack)
+    {
+        Analytics();
+        Lev5TutorialScript tutorial = MainCamera().AddComponent<Lev5TutorialScript>();
+        tutorial.TimeAttackTutorial = timeAttack;
+        tutorial.LoadingPanelUI = Inactive("LoadingPanel");
+        tutorial.LoadingProgressUI = Label("LoadingProgress", tutorial.LoadingPanelUI);
+        tutorial.SlideScroller = Make("SlideScroller");
+        tutorial.UINextButtonText = Label("NextText");
+        tutorial.UIBackButton = Make("BackButton");
+        tutorial.UIBackButtonText = Label("BackText", tutorial.UIBackButton);
+        tutorial.Slide1Text = Label("Slide1Text");
+        tutorial.LeftArrow = Make("LeftArrow");
+        tutorial.RightArrow = Make("RightArrow");
+        tutorial.LeftCover = Make("LeftCover");
+        tutorial.RightCover = Make("RightCover");
+        tutorial.SlidePanel = Make("SlidePanel");
+        tutorial.SlidePowerUpPanel = Make("SlidePowerUpPanel");
+    }
+
+    private static void Options()
+    {
+        MainCamera();
+        Canvas();
+        Lev5OptionScript options = Make("Options").AddComponent<Lev5OptionScript>();
+        options.AudioTextUI = Label("AudioText");
+        options.MusicTextUI = Label("MusicText");
+        options.LanguageTextUI = Label("LanguageText");
+        options.TutorialTextUI = Label("TutorialText");
+        options.RateUsTextUI = Label("RateUsText");
+        options.CreditsTextUI = Label("CreditsText");
+        options.LanguageSubtitleTextUI = Label("LanguageSubtitleText");
+        options.TotalGamesTextUI = Label("TotalGamesText");
+        options.RecordTextUI = Label("RecordText");
+        options.TotalGames_ValueTextUI = Label("TotalGamesValue");
+        options.Record_ValueTextUI = Label("RecordValue");
+        options.TotalGamesTextTAUI = Label("TotalGamesTextTA");
+        options.RecordTextTAUI = Label("RecordTextTA");
+        options.TotalGames_ValueTextTAUI = Label("TotalGamesValueTA");
+        options.Record_ValueTextTAUI = Label("RecordValueTA");
+        options.ShareFacebookTextUI = Label("ShareFacebookText");
+        options.SceneName = Label("SceneName");
+        options.StatsLabel = Label("StatsLabel");
+        options.StatsLabelArcade = Label("StatsLabelArcade");
+        options.StatsLabelTA = Label("StatsLabelTA");
+    }
+
+    private static void Achievements()
+    {
+        MainCamera();
+        Canvas();
+        string[] icons = { "shield", "clock", "shuttle", "nopoints", "point", "lock", "bolt", "trafficlight", "cloud", "flag", "signs", "dead", "point10", "nopoints10" };
+        for (int i = 0; i < icons.Length; i++)
+        {
+            GameObject achievement = Make("Achievement_" + icons[i], -1.5f + 1.5f * (i % 3), 3f - 1.5f * (i / 3));
+            achievement.AddComponent<Image>();
+            Lev5AchievementScript script = achievement.AddComponent<Lev5AchievementScript>();
+            script.IconSprite = Make("Icon_" + icons[i], 0f, 0f, achievement);
+            script.IconSprite.AddComponent<Image>().sprite = Resources.Load<Sprite>("Themes/Cartoon/PowerUps/lev5icons_" + icons[i]);
+            script.LockSprite = Make("Lock_" + icons[i], 0f, 0f, achievement);
+        }
+    }
+
+    private static void Credits()
+    {
+        Analytics();
+        MainCamera();
+        Canvas();
+        Make("Credits").AddComponent<Lev5CreditsScript>();
+        Label("CreditsText").gameObject.AddComponent<Lev5LanguageScript>().UiTextKey = "CreditsText";
+    }
+}

@@ -1,0 +1,70 @@
+// Drives the host's registry and commands as a player would, without pacing the frames.
+using System.Collections.Generic;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    static Play()
+    {
+        Scenes.Register();
+        Program.Paced = false;
+    }
+
+    /// <summary>
+    /// A fresh install: no saved value, signed out, then the scene loads.
+    /// </summary>
+    public static void Start(string scene)
+    {
+        Fresh();
+        Engine.Load(scene);
+    }
+
+    public static void Fresh()
+    {
+        Engine.Step();
+        PlayerPrefs.DeleteAll();
+        PlayGamesPlatform.Instance.SignOut();
+        Social.Active = new Local();
+        Time.timeScale = 1f;
+        Engine.QuitAsked = false;
+        Engine.Printed.Clear();
+    }
+
+    public static void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Execute(command);
+        }
+    }
+
+    public static string Show(string name)
+    {
+        return Program.Show(name);
+    }
+
+    public static T Get<T>(string name)
+    {
+        return Engine.Find(name).GetComponent<T>();
+    }
+
+    public static string Text(string name)
+    {
+        return Get<UnityEngine.UI.Text>(name).text;
+    }
+
+    public static List<string> Printed
+    {
+        get { return Engine.Printed; }
+    }
+
+    public static string Scene
+    {
+        get { return Application.loadedLevelName; }
+    }
+}

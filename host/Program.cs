@@ -129,7 +129,7 @@ public static class Program
         Sprite shown = sprite != null ? sprite.sprite : image != null ? image.sprite : null;
         if (shown != null)
         {
-            line += " sprite=" + shown.name;
+            line += " sprite=" + shown.name + (sprite != null && !sprite.enabled ? " (hidden)" : "");
         }
         if (sprite != null || image != null || text != null)
         {

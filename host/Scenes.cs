@@ -130,7 +130,7 @@ public static class Scenes
         main.GooglePlayBadgeUI = Make("GooglePlayBadge");
         main.GooglePlayBadgeNumberUI = Make("GooglePlayBadgeNumber", 0f, 0f, main.GooglePlayBadgeUI);
 
-        Make("Version").AddComponent<Lev5VersionScript>().VersionTextUI = Label("VersionText");
+        Make("Version").AddComponent<Lev5VersionScript>().VersionTextUI = Make("VersionText", 0f, -4.8f).AddComponent<Text>();
     }
 
     /// <summary>

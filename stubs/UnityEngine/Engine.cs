@@ -90,6 +90,12 @@ namespace UnityEngine
         /// </summary>
         public static void Load(string scene)
         {
+            if (!Scenes.TryGetValue(scene, out Action builder))
+            {
+                Debug.LogError("Scene '" + scene + "' couldn't be loaded: it is not registered");
+                PendingScene = null;
+                return;
+            }
             foreach (GameObject go in Objects.ToList())
             {
                 go.MarkDestroyed();
@@ -102,11 +108,6 @@ namespace UnityEngine
             destroyed.Clear();
             PendingScene = null;
             PendingOperation = null;
-            if (!Scenes.TryGetValue(scene, out Action builder))
-            {
-                Debug.LogError("Scene '" + scene + "' couldn't be loaded: it is not registered");
-                return;
-            }
             Application.loadedLevelName = scene;
             Building = true;
             try

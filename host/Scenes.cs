@@ -16,6 +16,7 @@ public static class Scenes
         Engine.Scenes["Options"] = Options;
         Engine.Scenes["Achievements"] = Achievements;
         Engine.Scenes["Credits"] = Credits;
+        Engine.Scenes["EndlessLevel"] = EndlessLevel;
     }
 
     private static GameObject Make(string name, float x = 0f, float y = 0f, GameObject parent = null, string tag = "Untagged")
@@ -246,5 +247,125 @@ public static class Scenes
         Canvas();
         Make("Credits").AddComponent<Lev5CreditsScript>();
         Label("CreditsText").gameObject.AddComponent<Lev5LanguageScript>().UiTextKey = "CreditsText";
+    }
+
+    private static void EndlessLevel()
+    {
+        Analytics();
+        GameObject camera = MainCamera();
+        camera.AddComponent<AudioSource>();
+        camera.AddComponent<AudioListener>();
+        Lev5Manager manager = camera.AddComponent<Lev5Manager>();
+        manager.PlayerLeft = Runner("PlayerLeft", -0.9f, "L");
+        manager.PlayerRight = Runner("PlayerRight", 2.1f, "R");
+        manager.RecordLine = Inactive("RecordLine");
+        Lev5RecordScript record = manager.RecordLine.AddComponent<Lev5RecordScript>();
+        record.RecordValue = Make("RecordValue", 0f, 0f, manager.RecordLine);
+        record.RecordValue.AddComponent<TextMesh>();
+
+        manager.CurrentScoreLabel = Label("CurrentScore");
+        manager.CurrentRecordLabel = Label("CurrentRecord");
+        manager.CurrentScoreBackGroundPanel = Make("PausePanel");
+        manager.PauseAudioTextUI = Label("PauseAudioText", manager.CurrentScoreBackGroundPanel);
+        manager.PauseMusicTextUI = Label("PauseMusicText", manager.CurrentScoreBackGroundPanel);
+        manager.GameOverPanel = Make("GameOverPanel");
+        manager.BestLabel = Label("Best", manager.GameOverPanel);
+        manager.ScoreLabel = Label("Score", manager.GameOverPanel);
+        manager.ChallengeFriendButton = Make("ChallengeFriend", 0f, 0f, manager.GameOverPanel);
+        manager.NoAdsButton = Make("NoAdsButton", 0f, 0f, manager.GameOverPanel).AddComponent<Button>();
+        manager.ErrorLabel = Label("Error");
+        manager.FogLeftItem = Inactive("FogLeft");
+        manager.FogLeftItem.transform.position = new Vector3(-1.5f, -15f, 0f);
+        manager.FogRightItem = Inactive("FogRight");
+        manager.FogRightItem.transform.position = new Vector3(1.5f, -15f, 0f);
+        manager.VerticalBarLeft = Make("VerticalBarLeft");
+        manager.VerticalBarRight = Make("VerticalBarRight");
+        manager.BackgroundLeft = Make("BackgroundLeft", -1.5f, 0f);
+        manager.BackgroundRight = Make("BackgroundRight", 1.5f, 0f);
+        Renderer(manager.BackgroundLeft, Blank("background"));
+        Renderer(manager.BackgroundRight, Blank("background"));
+        manager.listBackgroundColors = new List<Color>
+        {
+            Lev5UtilityScript.ConvertColor(238f, 68f, 68f, 255f),
+            Lev5UtilityScript.ConvertColor(124f, 201f, 124f, 255f),
+            Lev5UtilityScript.ConvertColor(61f, 125f, 171f, 255f)
+        };
+
+        manager.PowerUpNotification = Make("PowerUpNotification");
+        manager.PowerUpNotificationBackGround = Make("PowerUpNotificationBackGround", 0f, 0f, manager.PowerUpNotification);
+        manager.PowerUpNotificationBackGround.AddComponent<Image>();
+        manager.PowerUpNotificationImage = Make("PowerUpNotificationImage", 0f, 0f, manager.PowerUpNotification);
+        manager.PowerUpNotificationImage.AddComponent<Image>();
+        manager.PowerUpNotificationArrow = Make("PowerUpNotificationArrow", 0f, 0f, manager.PowerUpNotification);
+        manager.PowerUpNotificationText = Label("PowerUpNotificationText", manager.PowerUpNotification);
+        manager.CountDownLabel = Label("CountDown");
+        manager.NewPointLabel_L1 = Label("NewPointL1");
+        manager.NewPointLabel_L2 = Label("NewPointL2");
+        manager.NewPointLabel_R1 = Label("NewPointR1");
+        manager.NewPointLabel_R2 = Label("NewPointR2");
+        manager.NewRecordMessage = Label("NewRecordMessage");
+        foreach (Text label in new[] { manager.NewPointLabel_L1, manager.NewPointLabel_L2, manager.NewPointLabel_R1, manager.NewPointLabel_R2, manager.NewRecordMessage })
+        {
+            label.gameObject.AddComponent<Animator>();
+        }
+        manager.BackgroundMusic = Make("Music").AddComponent<AudioSource>();
+        manager.GooglePlayPanelUI = Make("GooglePlayPanel");
+
+        Lev5MenuScript menu = Canvas();
+        menu.LoadingPanelUI = Inactive("LoadingPanel");
+        menu.LoadingProgressUI = Label("LoadingProgress", menu.LoadingPanelUI);
+        menu.PauseButtonUI = Make("PauseButton");
+        menu.PauseButtonUI.AddComponent<Image>().sprite = Resources.Load<Sprite>("Themes/Cartoon/ico_pause");
+        Make("Store").AddComponent<Lev5IAPManager>().NoAdsButton = manager.NoAdsButton;
+        Lev5CountDownScript countDown = Make("CountDownTimer").AddComponent<Lev5CountDownScript>();
+        countDown.CountDownLabel = Label("CountDownTimerText", countDown.gameObject);
+        countDown.manager = manager;
+        Make("BoltLeft", -1.5f, -20f, null, "PowerUpBoltLeft").AddComponent<Lev5BoltScript>();
+        Make("BoltRight", 1.5f, -20f, null, "PowerUpBoltRight").AddComponent<Lev5BoltScript>();
+
+        Engine.RegisterPrefab("Prefab/RLBranch", Branch("RLBranch", 0.9f));
+        Engine.RegisterPrefab("Prefab/RRBranch", Branch("RRBranch", -0.9f));
+        GameObject powerUp = Make("PowerUp", 0f, 0f, null, "PowerUp");
+        powerUp.AddComponent<SpriteRenderer>();
+        Box(powerUp, 0.8f, 0.8f, true);
+        Engine.SetClip(powerUp.AddComponent<Animator>(), "GetPowerUp", 0.5f, "EndOfAnimation");
+        powerUp.AddComponent<Lev5PowerUpScript>();
+        Engine.RegisterPrefab("Prefab/PowerUp", powerUp);
+    }
+
+    /// <summary>
+    /// A runner at y 2.5 with its shield and particles, and the twelve heroes it can be.
+    /// </summary>
+    private static GameObject Runner(string name, float x, string side)
+    {
+        GameObject runner = Make(name, x, 2.5f, null, "Player");
+        Renderer(runner, null);
+        Box(runner, 0.8f, 0.8f);
+        Lev5PlayerScript script = runner.AddComponent<Lev5PlayerScript>();
+        script.ScreenSize = side;
+        script.Characters = new Sprite[12];
+        for (int i = 0; i < 12; i++)
+        {
+            script.Characters[i] = Blank("Cartoon_Player" + (i + 1));
+        }
+        script.ShieldSprite = Make(name + "Shield", 0f, 0f, runner);
+        script.ShieldSpriteNumber = Make(name + "ShieldNumber", 0f, 0f, script.ShieldSprite);
+        script.ShieldSpriteNumber.AddComponent<SpriteRenderer>();
+        GameObject particles = Make(name + "Particles", 0f, 0f, runner);
+        particles.AddComponent<Renderer>();
+        script.ParticleObject = particles.AddComponent<ParticleSystem>();
+        return runner;
+    }
+
+    /// <summary>
+    /// An obstacle over one lane: RL reaches right from where it is placed, RR left.
+    /// </summary>
+    private static GameObject Branch(string name, float reach)
+    {
+        GameObject branch = Make(name, 0f, 0f, null, "Branch");
+        branch.AddComponent<SpriteRenderer>();
+        Box(branch, 1f, 0.4f, true).offset = new Vector2(reach, 0f);
+        branch.AddComponent<Lev5BranchScript>().spriteBranches = new[] { Blank(name + "_1"), Blank(name + "_2") };
+        return branch;
     }
 }

@@ -889,6 +889,7 @@ public class Lev5Manager : MonoBehaviour
 
                 _chBranch.SetActive(true);
                 _ch.EnableAndShow();
+                ShowRecordLineIfNeeded(BranchPos, LeftRight, ScrollingDirection);
             }
         }
     }

@@ -16,7 +16,7 @@ public static class Play
     }
 
     /// <summary>
-    /// A fresh install: no saved value, signed out, then the scene loads.
+    /// A fresh install: no saved value, signed out, the same random draws, then the scene loads.
     /// </summary>
     public static void Start(string scene)
     {
@@ -31,6 +31,7 @@ public static class Play
         PlayGamesPlatform.Instance.SignOut();
         Social.Active = new Local();
         Time.timeScale = 1f;
+        UnityEngine.Random.seed = 7;
         Engine.QuitAsked = false;
         Engine.Printed.Clear();
     }

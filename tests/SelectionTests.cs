@@ -51,6 +51,11 @@ public class SelectionTests
         Play.Run("load PlayerSelection", "wait 0.1", "tap ChoosePlayer2", "wait 1.1");
         Assert.Null(Play.Get<AudioSource>("Camera")?.lastOneShot);
         Assert.Equal("Tutorial_TimeAttack", Play.Scene);
+
+        PlayerPrefs.SetString("GameType", "Arcade");
+        PlayerPrefs.SetInt("FirstPlay", 1);
+        Play.Run("load PlayerSelection", "wait 0.1", "tap ChoosePlayer2", "wait 1.1");
+        Assert.Equal("EndlessLevel", Play.Scene);
     }
 
     [Fact]
@@ -102,8 +107,7 @@ public class SelectionTests
         Play.Run("send Camera Back");
         Page("Tutorial_Step1", true, false, 0f, "NEXT >");
         Play.Run("send Camera Next", "send Camera Next", "send Camera Next", "send Camera Next", "send Camera Next", "send Camera Next", "wait 0.1");
-        Assert.NotNull(Engine.Find("LoadingPanel"));
-        Assert.Contains("Scene 'EndlessLevel'", string.Join("\n", Play.Printed) + (Play.Scene == "EndlessLevel" ? "Scene 'EndlessLevel'" : ""));
+        Assert.Equal("EndlessLevel", Play.Scene);
     }
 
     [Fact]
@@ -136,6 +140,6 @@ public class SelectionTests
         Play.Run("send Camera Back");
         Page("Tutorial_Step2", false, true, 0f, "NEXT >");
         Play.Run("send Camera Next", "send Camera Next", "wait 0.1");
-        Assert.NotNull(Engine.Find("LoadingPanel"));
+        Assert.Equal("EndlessLevel", Play.Scene);
     }
 }

@@ -357,7 +357,18 @@ namespace UnityEngine
             }
         }
 
+        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
         internal static MethodInfo Method(Type type, string name)
+        {
+            if (!methods.TryGetValue((type, name), out MethodInfo found))
+            {
+                found = methods[(type, name)] = FindMethod(type, name);
+            }
+            return found;
+        }
+
+        private static MethodInfo FindMethod(Type type, string name)
         {
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {

@@ -340,7 +340,7 @@ public static class Scenes
     {
         GameObject runner = Make(name, x, 2.5f, null, "Player");
         Renderer(runner, null);
-        Box(runner, 0.8f, 0.8f);
+        Box(runner, 0.6f, 0.5f);
         Lev5PlayerScript script = runner.AddComponent<Lev5PlayerScript>();
         script.ScreenSize = side;
         script.Characters = new Sprite[12];
@@ -364,7 +364,7 @@ public static class Scenes
     {
         GameObject branch = Make(name, 0f, 0f, null, "Branch");
         branch.AddComponent<SpriteRenderer>();
-        Box(branch, 1f, 0.4f, true).offset = new Vector2(reach, 0f);
+        Box(branch, 1f, 0.3f, true).offset = new Vector2(reach, 0f);
         branch.AddComponent<Lev5BranchScript>().spriteBranches = new[] { Blank(name + "_1"), Blank(name + "_2") };
         return branch;
     }

@@ -40,32 +40,33 @@ public static class Endless
     }
 
     /// <summary>
-    /// An obstacle in that lane between from and to units below the runner.
+    /// How far below the runner the next obstacle or power-up not yet taken of that lane is,
+    /// counting one that is still passing it.
     /// </summary>
-    private static bool Blocked(bool left, string lane, float from, float to)
+    public static float Gap(bool left, string lane)
     {
         float x = LaneX(left, lane);
-        return Spawned(left).Any(b =>
+        return Spawned(left).Where(b =>
         {
             BoxCollider2D box = b.GetComponent<BoxCollider2D>();
-            float below = 2.5f - b.transform.position.y;
-            return box.enabled && Math.Abs(b.transform.position.x + box.offset.x - x) < 0.3f && below >= from && below <= to;
-        });
+            bool taken = b is Lev5PowerUpScript powerUp && powerUp.StopMoving;
+            return box.enabled && !taken && Math.Abs(b.transform.position.x + box.offset.x - x) < 0.3f && 2.5f - b.transform.position.y >= -0.45f;
+        }).Select(b => 2.5f - b.transform.position.y).DefaultIfEmpty(float.MaxValue).Min();
     }
 
     /// <summary>
-    /// Runs frames, switching a runner's lane when an obstacle or a power-up comes at it and the other lane is
-    /// free, until the time is up or the condition holds.
+    /// Runs frames, moving a runner to the other lane when something comes at it there and the
+    /// other lane's next one is further away, until the time is up or the condition holds.
     /// </summary>
-    public static void Dodge(float seconds, Func<bool> until = null)
+    public static void Dodge(float seconds, Func<bool> until = null, bool leftStandsStill = false)
     {
         for (int i = 0; i < seconds * 60f && (until == null || !until()); i++)
         {
-            foreach (bool left in new[] { true, false })
+            foreach (bool left in leftStandsStill ? new[] { false } : new[] { true, false })
             {
                 Lev5PlayerScript runner = Player(left);
-                string other = runner.ScreenPos == "L" ? "R" : "L";
-                if (Blocked(left, runner.ScreenPos, 0.3f, 2.0f) && !Blocked(left, other, -0.8f, 2.4f))
+                float gap = Gap(left, runner.ScreenPos);
+                if (gap <= 2.5f && Gap(left, runner.ScreenPos == "L" ? "R" : "L") > gap + 0.5f)
                 {
                     Engine.Key(left ? KeyCode.Q : KeyCode.P);
                 }
@@ -75,19 +76,50 @@ public static class Endless
     }
 
     /// <summary>
-    /// Waits for the next power-up on that half, makes it the one asked for and lets it reach the
-    /// runner.
+    /// Dodges until the next power-up comes up on that half, or a notification halts the game.
     /// </summary>
-    public static Lev5PowerUpScript Take(string icon, bool left)
+    public static Lev5PowerUpScript Next(bool left)
     {
         Lev5PowerUpScript powerUp = null;
         Dodge(120f, () => (powerUp = Engine.Objects.Where(g => g.activeInHierarchy && g.name.StartsWith("PowerUp_"))
             .Select(g => g.GetComponent<Lev5PowerUpScript>())
-            .FirstOrDefault(p => !p.StopMoving && p.CurrentPlayer == Player(left).gameObject)) != null);
-        powerUp.SetRandomPowerUp(Resources.Load<Sprite>("Themes/Cartoon/PowerUps/lev5icons_" + icon));
-        powerUp.transform.position = Player(left).transform.position;
-        Engine.Step();
+            .FirstOrDefault(p => !p.StopMoving && p.CurrentPlayer == Player(left).gameObject)) != null || Engine.Find("PowerUpNotification") != null);
+        Xunit.Assert.False(Over);
         return powerUp;
+    }
+
+    /// <summary>
+    /// Makes the power-up the one asked for and lets it reach the runner, in a frame where no
+    /// obstacle scores.
+    /// </summary>
+    public static void Give(Lev5PowerUpScript powerUp, string icon)
+    {
+        if (powerUp == null)
+        {
+            return;
+        }
+        Settle();
+        powerUp.SetRandomPowerUp(Resources.Load<Sprite>("Themes/Cartoon/PowerUps/lev5icons_" + icon));
+        powerUp.transform.position = powerUp.CurrentPlayer.transform.position;
+        Engine.Step();
+    }
+
+    /// <summary>
+    /// Dodges until no obstacle is about to score.
+    /// </summary>
+    public static void Settle()
+    {
+        Dodge(1f, () => !Obstacles(true).Concat(Obstacles(false)).Any(b => b.GetComponent<BoxCollider2D>().enabled && b.transform.position.y > 3.3f && b.transform.position.y <= 3.5f));
+    }
+
+    public static void Take(string icon, bool left)
+    {
+        Give(Next(left), icon);
+    }
+
+    public static int Score
+    {
+        get { return int.Parse(Play.Text("CurrentScore").Replace("Score: ", ""), System.Globalization.NumberStyles.AllowThousands); }
     }
 
     public static bool Over

@@ -92,9 +92,17 @@ public static class Program
         Engine.Tap(Camera.main.WorldToScreenPoint(point));
     }
 
+    /// <summary>
+    /// The first active object of that name, else the first of that name.
+    /// </summary>
+    public static GameObject Lookup(string name)
+    {
+        return Engine.Find(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
+    }
+
     public static void Send(string name, string method, string argument)
     {
-        GameObject target = Engine.Find(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
+        GameObject target = Lookup(name);
         if (target == null)
         {
             Console.WriteLine("No object named " + name);
@@ -108,7 +116,7 @@ public static class Program
     /// </summary>
     public static string Show(string name)
     {
-        GameObject target = Engine.Find(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
+        GameObject target = Lookup(name);
         if (target == null)
         {
             return "No object named " + name;

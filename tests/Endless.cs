@@ -71,7 +71,7 @@ public static class Endless
                     Engine.Key(left ? KeyCode.Q : KeyCode.P);
                 }
             }
-            Engine.Step();
+            Program.Wait(1f / 60f);
         }
     }
 

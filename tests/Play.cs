@@ -51,7 +51,7 @@ public static class Play
 
     public static T Get<T>(string name)
     {
-        return Engine.Find(name).GetComponent<T>();
+        return Program.Lookup(name).GetComponent<T>();
     }
 
     public static string Text(string name)

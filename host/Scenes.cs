@@ -17,6 +17,10 @@ public static class Scenes
         Engine.Scenes["Achievements"] = Achievements;
         Engine.Scenes["Credits"] = Credits;
         Engine.Scenes["EndlessLevel"] = EndlessLevel;
+        Engine.Scenes["Level1"] = Level1;
+        Engine.Scenes["Level2"] = Level2;
+        Engine.Scenes["Level3"] = Level3;
+        Engine.Scenes["Level4"] = Level4;
     }
 
     private static GameObject Make(string name, float x = 0f, float y = 0f, GameObject parent = null, string tag = "Untagged")
@@ -367,5 +371,112 @@ public static class Scenes
         Box(branch, 1f, 0.3f, true).offset = new Vector2(reach, 0f);
         branch.AddComponent<Lev5BranchScript>().spriteBranches = new[] { Blank(name + "_1"), Blank(name + "_2") };
         return branch;
+    }
+
+    /// <summary>
+    /// A solid object with a blank sprite, such as a cannon, a box or a bound.
+    /// </summary>
+    private static GameObject Solid(string name, float x, float y, float width, float height, string tag = "Untagged", bool trigger = false)
+    {
+        GameObject go = Make(name, x, y, null, tag);
+        Renderer(go, Blank(name));
+        Box(go, width, height, trigger);
+        return go;
+    }
+
+    private static void PlayerBall()
+    {
+        GameObject ball = Make("PlayerBall", 0f, 0f, null, "Player");
+        Renderer(ball, Blank("ball"));
+        Box(ball, 0.3f, 0.3f);
+        ball.AddComponent<BallScript>();
+        Engine.RegisterPrefab("Prefab/PlayerBall", ball);
+    }
+
+    private static void Cannons(float y)
+    {
+        Solid("CannonLeft", -2.6f, y, 0.4f, 0.4f, "LeftCannons").AddComponent<CannonScript>();
+        Solid("CannonRight", 2.6f, y + 1f, 0.4f, 0.4f, "RightCannons").AddComponent<CannonScript>();
+    }
+
+    private static void Level1()
+    {
+        MainCamera().AddComponent<CameraScript>();
+        Make("Canvas").AddComponent<MenuScript>();
+        PlayerBall();
+        Cannons(-3f);
+        Solid("CannonLeftHigh", -2.6f, 1f, 0.4f, 0.4f, "LeftCannons").AddComponent<CannonScript>();
+        Solid("CannonRightMiddle", 2.6f, -1f, 0.4f, 0.4f, "RightCannons").AddComponent<CannonScript>();
+        Solid("Line", 0f, 4f, 5f, 0.2f, "Line").AddComponent<LineScript>();
+        Solid("Box", 0f, -1f, 0.5f, 0.5f, "Box");
+        Solid("BoundLeft", -3.2f, 0f, 0.2f, 10f).AddComponent<BoundScript>();
+        Solid("BoundRight", 3.2f, 0f, 0.2f, 10f).AddComponent<BoundScript>();
+        Solid("TriggerBound", 1.5f, 1f, 0.2f, 1f, "Bound", true);
+    }
+
+    private static void Level2()
+    {
+        MainCamera().AddComponent<Camera2Script>();
+        PlayerBall();
+        Cannons(-3f);
+        GameObject line = Solid("Line", 0f, 0.5f, 5f, 0.2f, "Line");
+        GameObject box = Solid("BoxPrefab", 0f, 0f, 0.9f, 0.9f, "Box");
+        Engine.RegisterPrefab("Prefab/Box", box);
+        EmptyBoxScript generator = Solid("Generator", 0f, 0f, 0.5f, 0.5f).AddComponent<EmptyBoxScript>();
+        generator.LineObject = line;
+        generator.tailPrefab = box;
+        Solid("BoundTop", 0f, 11f, 6f, 1f, "Bound");
+        Solid("BoundBottom", 0f, -5.5f, 6f, 0.2f, "Bound");
+    }
+
+    private static void Level3()
+    {
+        MainCamera();
+        PlayerBall();
+        Lev3LevelManager manager = Make("LevelManager").AddComponent<Lev3LevelManager>();
+        manager.TimeText = Label("TimeText");
+        Solid("CannonLeft", -2.6f, -3f, 0.4f, 0.4f).AddComponent<Lev3CannonManager>();
+        Solid("CannonRight", 2.6f, -3f, 0.4f, 0.4f).AddComponent<Lev3CannonManager>();
+        Solid("TopTrigger", 0f, 6.5f, 6f, 0.2f, "Untagged", true);
+        GameObject line = Make("LinePrefab");
+        line.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
+        line.AddComponent<SpriteRenderer>();
+        Box(line, 2.56f, 2.56f);
+        line.AddComponent<Lev3LinePrefab>();
+        Engine.RegisterPrefab("Prefab/LinePrefab", line);
+    }
+
+    private static void Level4()
+    {
+        MainCamera();
+        GameObject managerObject = Make("LevelManager");
+        managerObject.AddComponent<AudioSource>();
+        Lev4LevelManager manager = managerObject.AddComponent<Lev4LevelManager>();
+        manager.TimeText = Label("TimeText");
+        manager.LifeText = Label("LifeText");
+        manager.PointText = Label("PointText");
+        manager.HSPanel = Make("HSPanel");
+        Engine.SetClip(manager.HSPanel.AddComponent<Animator>(), "Flashing", 1f, "HighScore_EndFlashingAnimation");
+        manager.HSPanel.AddComponent<Lev4AnimationScript>();
+        manager.GameOverPanel = Make("GameOverPanel");
+        manager.GameOverPanel.AddComponent<Lev4MenuScript>();
+        manager.HighScoreText = Label("HighScoreText", manager.GameOverPanel);
+        foreach (GameObject cannon in new[] { Solid("CannonLeft", -2.6f, -3f, 0.4f, 0.4f, "LeftCannons"), Solid("CannonRight", 2.6f, -1f, 0.4f, 0.4f, "RightCannons") })
+        {
+            cannon.AddComponent<Lev4CannonScript>().manager = manager;
+        }
+        Solid("BoundLeft", -3.2f, 0f, 0.2f, 10f, "Bound", true);
+        Solid("BoundRight", 3.2f, 0f, 0.2f, 10f, "Bound", true);
+
+        GameObject box = Make("LinePrefab4", 0f, 0f, null, "Box");
+        box.AddComponent<SpriteRenderer>();
+        box.AddComponent<BoxCollider2D>();
+        box.AddComponent<Lev4LinePrefab>();
+        Engine.RegisterPrefab("Prefab/LinePrefab4", box);
+        GameObject ball = Make("Player4", 0f, 0f, null, "Player");
+        Renderer(ball, Blank("ball"));
+        Box(ball, 0.3f, 0.3f);
+        ball.AddComponent<Lev4BallScript>();
+        Engine.RegisterPrefab("Prefab/Player4", ball);
     }
 }

@@ -43,8 +43,9 @@ public class Lev4CannonScript : MonoBehaviour {
         Vector3 touch = Camera.main.ScreenToWorldPoint((Vector3)Touchpos);
         Vector2 touchPoint = new Vector2(touch.x, touch.y);
         Collider2D hit = Physics2D.OverlapPoint(touchPoint);
-        if(hit) {
-            // Only the top collider at that point gets the message, and only if it has a receiver.
+        if(hit && hit.gameObject == gameObject) {
+            // Every cannon reads the same touch, so each answers only the touches on itself; the
+            // collider at that point gets the message only if it has a receiver.
             hit.transform.gameObject.SendMessage("onCannonTouch", 0, SendMessageOptions.DontRequireReceiver);
         }
     }

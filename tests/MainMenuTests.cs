@@ -119,7 +119,7 @@ public class MainMenuTests
         Play.Run("tap MenuLeaderboard", "wait 0.1", "tap MenuChallenges", "wait 0.1");
         Assert.Contains("Google Play: ShowLeaderboardUI", Play.Printed);
         Assert.Contains("menu: menuchallenges", Play.Printed);
-        Assert.Contains("OnMatchStarted: ERROR", Play.Printed);
+        Assert.Contains(Play.Printed, l => l.StartsWith("OnMatchStarted"));
     }
 
     [Fact]

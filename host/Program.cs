@@ -108,7 +108,7 @@ public static class Program
             Console.WriteLine("No object named " + name);
             return;
         }
-        target.SendMessage(method, argument);
+        target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
     }
 
     /// <summary>

@@ -59,9 +59,7 @@ public static class Scenes
     /// </summary>
     private static Sprite Blank(string name)
     {
-        Sprite sprite = (Sprite)Object.Instantiate(Resources.Load<Sprite>("Sprites/sprite_cube"));
-        sprite.name = name;
-        return sprite;
+        return new Sprite { name = name };
     }
 
     private static SpriteRenderer Renderer(GameObject go, Sprite sprite)

@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float aspect = 0.6f;
-        public float orthographicSize = 5f;
+        private const float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
 
         public static Camera main

@@ -352,7 +352,7 @@ namespace UnityEngine
                 else if (Time.time >= c.end)
                 {
                     clips.Remove(c);
-                    c.animator.gameObject.SendMessage(c.method);
+                    c.animator.gameObject.SendMessage(c.method, null, SendMessageOptions.RequireReceiver);
                 }
             }
         }

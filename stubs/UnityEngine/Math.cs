@@ -54,10 +54,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0f)
-        {
-        }
-
         public static Vector3 up
         {
             get { return new Vector3(0f, 1f, 0f); }

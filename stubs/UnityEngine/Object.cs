@@ -59,31 +59,9 @@ namespace UnityEngine
             destroyed = true;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            if (original is GameObject go)
-            {
-                return go.Clone(go.transform.position, go.transform.rotation);
-            }
-            if (original is Component c)
-            {
-                return c.gameObject.Clone(c.transform.position, c.transform.rotation).GetComponent(c.GetType());
-            }
-            Object copy = (Object)original.MemberwiseClone();
-            copy.name = original.name + "(Clone)";
-            return copy;
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject go = original as GameObject ?? ((Component)original).gameObject;
-            GameObject copy = go.Clone(position, rotation);
-            return original is GameObject ? copy : copy.GetComponent(original.GetType());
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
+            return ((GameObject)original).Clone(position, rotation);
         }
     }
 
@@ -155,21 +133,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).destroyed);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -430,11 +393,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.InvokeRepeating(this, methodName, time, repeatRate);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 

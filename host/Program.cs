@@ -77,7 +77,7 @@ public static class Program
 
     public static void Tap(string name)
     {
-        GameObject target = Engine.Find(name);
+        GameObject target = Find(name);
         if (target == null)
         {
             Console.WriteLine("No active object named " + name);
@@ -93,11 +93,19 @@ public static class Program
     }
 
     /// <summary>
+    /// The first active object of that name.
+    /// </summary>
+    public static GameObject Find(string name)
+    {
+        return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+    }
+
+    /// <summary>
     /// The first active object of that name, else the first of that name.
     /// </summary>
     public static GameObject Lookup(string name)
     {
-        return Engine.Find(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
+        return Find(name) ?? Engine.Objects.FirstOrDefault(g => g.name == name);
     }
 
     public static void Send(string name, string method, string argument)

@@ -35,23 +35,23 @@ public class ArcadeTests
     {
         Start();
         Play.Run("key Q", "wait 0.05");
-        Assert.NotEqual(0f, Engine.Find("PlayerLeft").transform.rotation.z);
+        Assert.NotEqual(0f, Program.Find("PlayerLeft").transform.rotation.z);
         Play.Run("wait 0.5");
-        Assert.Equal(-2.1f, Engine.Find("PlayerLeft").transform.position.x, 3);
-        Assert.Equal(0f, Engine.Find("PlayerLeft").transform.rotation.z);
+        Assert.Equal(-2.1f, Program.Find("PlayerLeft").transform.position.x, 3);
+        Assert.Equal(0f, Program.Find("PlayerLeft").transform.rotation.z);
         Play.Run("key P", "wait 0.5");
-        Assert.Equal(0.9f, Engine.Find("PlayerRight").transform.position.x, 3);
+        Assert.Equal(0.9f, Program.Find("PlayerRight").transform.position.x, 3);
         Play.Run("tap BackgroundLeft", "wait 0.5", "tap BackgroundRight", "wait 0.5");
-        Assert.Equal(-0.9f, Engine.Find("PlayerLeft").transform.position.x, 3);
-        Assert.Equal(2.1f, Engine.Find("PlayerRight").transform.position.x, 3);
+        Assert.Equal(-0.9f, Program.Find("PlayerLeft").transform.position.x, 3);
+        Assert.Equal(2.1f, Program.Find("PlayerRight").transform.position.x, 3);
     }
 
     [Fact]
     public void PassingTheRecordShowsTheLineAndTheMessageOnce()
     {
         Start(2);
-        Endless.Dodge(10f, () => Engine.Find("RecordLine") != null);
-        GameObject line = Engine.Find("RecordLine");
+        Endless.Dodge(10f, () => Program.Find("RecordLine") != null);
+        GameObject line = Program.Find("RecordLine");
         Assert.Equal(2.72f, System.Math.Abs(line.transform.position.x), 3);
         float y = line.transform.position.y;
         Endless.Dodge(1f);

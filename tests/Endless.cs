@@ -8,7 +8,7 @@ public static class Endless
 {
     public static Lev5Manager Manager
     {
-        get { return Engine.Find("Camera").GetComponent<Lev5Manager>(); }
+        get { return Program.Find("Camera").GetComponent<Lev5Manager>(); }
     }
 
     public static Lev5PlayerScript Player(bool left)
@@ -83,7 +83,7 @@ public static class Endless
         Lev5PowerUpScript powerUp = null;
         Dodge(120f, () => (powerUp = Engine.Objects.Where(g => g.activeInHierarchy && g.name.StartsWith("PowerUp_"))
             .Select(g => g.GetComponent<Lev5PowerUpScript>())
-            .FirstOrDefault(p => !p.StopMoving && p.CurrentPlayer == Player(left).gameObject)) != null || Engine.Find("PowerUpNotification") != null);
+            .FirstOrDefault(p => !p.StopMoving && p.CurrentPlayer == Player(left).gameObject)) != null || Program.Find("PowerUpNotification") != null);
         Xunit.Assert.False(Over);
         return powerUp;
     }
@@ -124,7 +124,7 @@ public static class Endless
 
     public static bool Over
     {
-        get { return Engine.Find("GameOverPanel") != null; }
+        get { return Program.Find("GameOverPanel") != null; }
     }
 
     /// <summary>

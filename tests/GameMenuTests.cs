@@ -28,7 +28,7 @@ public class GameMenuTests
         {
             Endless.Dodge(2f);
             Play.Run("key Escape", "wait 0.1");
-            Assert.NotNull(Engine.Find("PausePanel"));
+            Assert.NotNull(Program.Find("PausePanel"));
             Assert.Equal("ico_play", Play.Get<Image>("PauseButton").sprite.name);
             Assert.False(Play.Get<AudioSource>("Music").isPlaying);
             Assert.True(Play.Get<ParticleSystem>("PlayerLeftParticles").paused);
@@ -38,12 +38,12 @@ public class GameMenuTests
             Assert.Equal(y, obstacle.position.y);
 
             Play.Run("send Canvas PauseGame", "wait 0.1");
-            Assert.Null(Engine.Find("PausePanel"));
+            Assert.Null(Program.Find("PausePanel"));
             Assert.Equal("ico_pause", Play.Get<Image>("PauseButton").sprite.name);
             Assert.Equal("3", Play.Text("CountDown"));
             Play.Run("wait 2.9");
             Endless.Dodge(0.2f);
-            Assert.Null(Engine.Find("CountDown"));
+            Assert.Null(Program.Find("CountDown"));
             Assert.True(Play.Get<AudioSource>("Music").isPlaying);
             Assert.True(obstacle.position.y > y);
             Endless.Dodge(2.3f);
@@ -121,9 +121,9 @@ public class GameMenuTests
     {
         Start("TimeAttack");
         Play.Run("send Canvas ShowLeaderboard");
-        Assert.NotNull(Engine.Find("GooglePlayPanel"));
+        Assert.NotNull(Program.Find("GooglePlayPanel"));
         Play.Run("send Canvas SignInGooglePlay", "wait 0.1");
-        Assert.Null(Engine.Find("GooglePlayPanel"));
+        Assert.Null(Program.Find("GooglePlayPanel"));
         Assert.True(Lev5GPlayManager.Instance.Authenticated);
         Play.Run("send Canvas ShowLeaderboard");
         Assert.Contains("Google Play: ShowLeaderboardUI YOUR_TIMEATTACK_LEADERBOARD_ID", Play.Printed);
@@ -138,7 +138,7 @@ public class GameMenuTests
         Start("TimeAttack");
         PlayerPrefs.SetInt("RecordScore_TimeAttack", 83500);
         Play.Run("send Canvas ChallengeFriend");
-        Assert.NotNull(Engine.Find("GooglePlayPanel"));
+        Assert.NotNull(Program.Find("GooglePlayPanel"));
         Play.Run("send Canvas SignInGooglePlay", "wait 0.1", "send Canvas ChallengeFriend");
         Assert.Contains("OnGotInvitation", Play.Printed);
         Assert.Contains("TakeTurn: True", Play.Printed);

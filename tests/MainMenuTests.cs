@@ -7,7 +7,7 @@ public class MainMenuTests
 {
     private static float Y(string name)
     {
-        return Engine.Find(name).transform.position.y;
+        return Program.Find(name).transform.position.y;
     }
 
     private static bool Shown(string name)
@@ -23,7 +23,7 @@ public class MainMenuTests
         Engine.Load("MainMenu");
         Play.Run("wait 3");
         Assert.Equal(new[] { 2.5f, 1.0f, -0.5f, -2.0f, -4.0f }, new[] { "MenuStart", "MenuPowerUps", "MenuLeaderboard", "MenuOption", "MenuQuit" }.Select(Y));
-        Assert.True(Engine.Find("Camera").GetComponent<Lev5MainSceneScript>().bEndStart);
+        Assert.True(Program.Find("Camera").GetComponent<Lev5MainSceneScript>().bEndStart);
         Assert.True(Shown("MenuStart_EN"));
         Assert.False(Shown("MenuStart_IT"));
         Assert.NotEqual(Play.Get<SpriteRenderer>("BackgroundLeft").color, Play.Get<SpriteRenderer>("BackgroundRight").color);
@@ -45,7 +45,7 @@ public class MainMenuTests
         Assert.Equal(2.5f, Y("MenuArcade"));
         Assert.Equal(-4f, Y("MenuBack"));
         Play.Run("tap MenuArcade");
-        for (int i = 0; i < 120 && !Engine.Find("LoadingPanel"); i++)
+        for (int i = 0; i < 120 && !Program.Find("LoadingPanel"); i++)
         {
             Engine.Step();
         }
@@ -100,18 +100,18 @@ public class MainMenuTests
     {
         Play.Start("MainMenu");
         Play.Run("wait 3", "tap MenuLeaderboard", "wait 0.1");
-        Assert.NotNull(Engine.Find("GooglePlayPanel"));
+        Assert.NotNull(Program.Find("GooglePlayPanel"));
         Assert.StartsWith("Sign in to post scores", Play.Text("SignInMessage"));
         Play.Run("tap MenuStart", "wait 2");
         Assert.Equal(2.5f, Y("MenuStart"));
         Play.Run("send Camera ClosePopupGooglePlay", "tap MenuChallenges", "wait 0.1");
-        Assert.NotNull(Engine.Find("GooglePlayPanel"));
+        Assert.NotNull(Program.Find("GooglePlayPanel"));
 
         Play.Run("send Camera SignInGooglePlay", "tap MenuLeaderboard", "wait 0.1");
-        Assert.Null(Engine.Find("GooglePlayPanel"));
-        Assert.NotNull(Engine.Find("GooglePlayStillLoading"));
+        Assert.Null(Program.Find("GooglePlayPanel"));
+        Assert.NotNull(Program.Find("GooglePlayStillLoading"));
         Play.Run("send Camera CloseWaitingForGooglePlay", "wait 0.1");
-        Assert.Null(Engine.Find("GooglePlayStillLoading"));
+        Assert.Null(Program.Find("GooglePlayStillLoading"));
         Assert.True(Lev5GPlayManager.Instance.Authenticated);
         Assert.Equal("Y", PlayerPrefs.GetString("GooglePlayAuth"));
         Assert.Equal("Auth=True Ing=False", Play.Text("GooglePlayStatus"));

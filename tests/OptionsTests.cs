@@ -62,12 +62,12 @@ public class OptionsTests
         Assert.Equal(Lev5UtilityScript.ConvertColor(124, 201, 124, 255), Play.Get<Image>("Achievement_shield").color);
         Assert.Equal(Lev5UtilityScript.ConvertColor(253, 191, 128, 255), Play.Get<Image>("Achievement_shuttle").color);
         Assert.Equal(Lev5UtilityScript.ConvertColor(238, 68, 68, 255), Play.Get<Image>("Achievement_nopoints").color);
-        Assert.Null(Engine.Find("Lock_clock"));
+        Assert.Null(Program.Find("Lock_clock"));
         Assert.Equal(Lev5UtilityScript.ConvertColor(238, 68, 68, 255), Play.Get<Image>("Achievement_signs").color);
-        Assert.Null(Engine.Find("Lock_signs"));
+        Assert.Null(Program.Find("Lock_signs"));
         Assert.Equal(locked, Play.Get<Image>("Achievement_bolt").color);
         Assert.Equal(locked, Play.Get<Image>("Icon_bolt").color);
-        Assert.NotNull(Engine.Find("Lock_bolt"));
+        Assert.NotNull(Program.Find("Lock_bolt"));
     }
 
     [Fact]

@@ -27,10 +27,10 @@ public class PowerUpTests
         Endless.Give(shield, "shield");
         Assert.Equal("GetPowerUp", shield.GetComponent<Animator>().lastTrigger);
         Assert.Equal(2, Endless.Player(true).Get_Life());
-        Assert.NotNull(Engine.Find("PlayerLeftShield"));
+        Assert.NotNull(Program.Find("PlayerLeftShield"));
         Assert.Equal("text_1", Play.Get<SpriteRenderer>("PlayerLeftShieldNumber").sprite.name);
         Endless.Dodge(60f, () => Endless.Player(true).Get_Life() == 1, true);
-        Assert.Null(Engine.Find("PlayerLeftShield"));
+        Assert.Null(Program.Find("PlayerLeftShield"));
         Assert.False(Endless.Over);
     }
 
@@ -83,7 +83,7 @@ public class PowerUpTests
         Assert.Equal(lane, Endless.Player(true).ScreenPos);
         Play.Run("wait 1.6", "key Q", "wait 0.5");
         Assert.NotEqual(lane, Endless.Player(true).ScreenPos);
-        Assert.Equal(Endless.LaneX(true, Endless.Player(true).ScreenPos), Engine.Find("PlayerLeft").transform.position.x, 3);
+        Assert.Equal(Endless.LaneX(true, Endless.Player(true).ScreenPos), Program.Find("PlayerLeft").transform.position.x, 3);
     }
 
     [Fact]
@@ -124,9 +124,9 @@ public class PowerUpTests
         Start();
         Endless.Take("cloud", false);
         Endless.Dodge(2.6f);
-        Assert.Equal(-4f, Engine.Find("FogRight").transform.position.y, 3);
+        Assert.Equal(-4f, Program.Find("FogRight").transform.position.y, 3);
         Endless.Dodge(5f);
-        Assert.Equal(-15f, Engine.Find("FogRight").transform.position.y, 3);
+        Assert.Equal(-15f, Program.Find("FogRight").transform.position.y, 3);
     }
 
     [Fact]
@@ -176,7 +176,7 @@ public class PowerUpTests
     public void HundredPointsUnlockTheNextPowerUpAndTheCountdownResumesPlay()
     {
         Start();
-        while (Engine.Find("PowerUpNotification") == null)
+        while (Program.Find("PowerUpNotification") == null)
         {
             Endless.Take("point10", Endless.Score % 20 == 0);
         }
@@ -191,12 +191,12 @@ public class PowerUpTests
         Assert.Equal(y, halted.position.y);
 
         Play.Run("send Canvas HidePowerUpNotification", "wait 0.1");
-        Assert.Null(Engine.Find("PowerUpNotification"));
+        Assert.Null(Program.Find("PowerUpNotification"));
         Assert.Equal("3", Play.Text("CountDown"));
         Play.Run("wait 2.5");
         Assert.Equal("GO", Play.Text("CountDown"));
         Play.Run("wait 1");
-        Assert.Null(Engine.Find("CountDown"));
+        Assert.Null(Program.Find("CountDown"));
         Assert.True(halted.position.y > y);
         Endless.Take("point10", true);
         Endless.Take("point10", false);

@@ -13,7 +13,7 @@ public class PrototypeTests
 
     private static float Y(string name)
     {
-        return Engine.Find(name).transform.position.y;
+        return Program.Find(name).transform.position.y;
     }
 
     [Fact]
@@ -62,20 +62,20 @@ public class PrototypeTests
     {
         Play.Start("Level2");
         Play.Run("wait 0.35");
-        GameObject box = Engine.Find("Box1");
-        Assert.Equal(Engine.Find("Line").transform, box.transform.parent);
+        GameObject box = Program.Find("Box1");
+        Assert.Equal(Program.Find("Line").transform, box.transform.parent);
         Assert.Equal(1f, Y("Generator"), 3);
         Assert.Contains("UnityEngine.Sprite", Play.Printed);
         Play.Run("wait 0.3");
-        Assert.NotNull(Engine.Find("Box2"));
+        Assert.NotNull(Program.Find("Box2"));
         float offset = box.transform.position.y - Y("Line");
         Play.Run("wait 2.35");
         Assert.InRange(Y("Line"), -9.6f, -9.4f);
         Assert.Equal(offset, box.transform.position.y - Y("Line"), 3);
         Play.Run("wait 0.5");
-        Assert.Null(Engine.Find("Generator"));
+        Assert.Null(Program.Find("Generator"));
         Play.Run("key Escape", "wait 0.05");
-        Assert.NotNull(Engine.Find("Generator"));
+        Assert.NotNull(Program.Find("Generator"));
     }
 
     [Fact]
@@ -83,7 +83,7 @@ public class PrototypeTests
     {
         Play.Start("Level3");
         Play.Run("wait 0.05");
-        List<GameObject> boxes = Enumerable.Range(1, 15).Select(i => Engine.Find("LinePrefab_" + i)).ToList();
+        List<GameObject> boxes = Enumerable.Range(1, 15).Select(i => Program.Find("LinePrefab_" + i)).ToList();
         string[] shapes = { "circle", "cube", "rhombus", "triangle" };
         Assert.All(boxes, b => Assert.Contains(b.GetComponent<SpriteRenderer>().sprite.name, shapes));
         Assert.True(boxes.Max(b => b.transform.position.y) < -5f);
@@ -125,7 +125,7 @@ public class PrototypeTests
     /// </summary>
     private static void FireThrough(string kind)
     {
-        float y = Engine.Find("CannonLeft").transform.position.y;
+        float y = Program.Find("CannonLeft").transform.position.y;
         for (int i = 0; i < 60 * 120; i++)
         {
             List<GameObject> boxes = Boxes();
@@ -146,7 +146,7 @@ public class PrototypeTests
     {
         Play.Start("Level4");
         Play.Run("wait 0.05");
-        List<GameObject> boxes = Enumerable.Range(1, 20).Select(i => Engine.Find("LinePrefab_" + i)).ToList();
+        List<GameObject> boxes = Enumerable.Range(1, 20).Select(i => Program.Find("LinePrefab_" + i)).ToList();
         for (int i = 1; i < 20; i++)
         {
             Assert.Equal((Height(boxes[i - 1]) + Height(boxes[i])) / 2f, boxes[i - 1].transform.position.y - boxes[i].transform.position.y, 3);
@@ -162,7 +162,7 @@ public class PrototypeTests
         Play.Run("wait " + ((7.05f - top) / 3f).ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.Equal(Boxes().Min(b => b.transform.position.y), first.transform.position.y);
         Play.Run("key Escape", "wait 0.05");
-        Assert.InRange(Engine.Find("LinePrefab_1").transform.position.y, top - 0.2f, top + 0.2f);
+        Assert.InRange(Program.Find("LinePrefab_1").transform.position.y, top - 0.2f, top + 0.2f);
     }
 
     [Fact]
@@ -175,11 +175,11 @@ public class PrototypeTests
         Assert.Contains(Boxes(), b => b.GetComponent<SpriteRenderer>().sprite.name == "happy_face");
         Assert.Equal("Flashing", Play.Get<Animator>("HSPanel").lastTrigger);
         Play.Run("wait 1");
-        Assert.Null(Engine.Find("HSPanel"));
+        Assert.Null(Program.Find("HSPanel"));
         FireThrough("box_transparent");
         Assert.Equal("3", Play.Text("PointText"));
         Assert.Equal(3, PlayerPrefs.GetInt("HS"));
-        Assert.Null(Engine.Find("HSPanel"));
+        Assert.Null(Program.Find("HSPanel"));
     }
 
     [Fact]
@@ -200,7 +200,7 @@ public class PrototypeTests
         Play.Run("tap CannonLeft", "wait 0.05", "tap CannonRight", "wait 0.05");
         Assert.Null(Ball("Player4(Clone)"));
         Play.Run("send GameOverPanel StartNewGame", "wait 0.05");
-        Assert.Null(Engine.Find("GameOverPanel"));
+        Assert.Null(Program.Find("GameOverPanel"));
         Assert.Equal(Color.white, Play.Get<SpriteRenderer>("CannonLeft").material.color);
     }
 }

@@ -13,20 +13,20 @@ public class SelectionTests
         Play.Start("PlayerSelection");
         Play.Run("wait 0.1");
         Assert.Equal("Damon", Play.Text("PlayerName"));
-        Assert.Null(Engine.Find("ArrowLeft"));
+        Assert.Null(Program.Find("ArrowLeft"));
         Assert.Equal(Grey, Play.Get<SpriteRenderer>("ChoosePlayer2").color);
         Assert.Contains("Analytics: screen PlayerSelection", Play.Printed);
 
         PlayerPrefs.SetString("PlayerCharacter", "Cartoon_Player12");
         Play.Run("load PlayerSelection", "wait 0.1");
-        Assert.Equal(-44f, Engine.Find("PlayerScroller").transform.position.x);
+        Assert.Equal(-44f, Program.Find("PlayerScroller").transform.position.x);
         Assert.Equal("Pietroski", Play.Text("PlayerName"));
-        Assert.Null(Engine.Find("ArrowRight"));
+        Assert.Null(Program.Find("ArrowRight"));
         Play.Run("send Camera Scroll_Left", "wait 2");
-        Assert.Equal(-40f, Engine.Find("PlayerScroller").transform.position.x);
+        Assert.Equal(-40f, Program.Find("PlayerScroller").transform.position.x);
         Assert.Equal("Junior", Play.Text("PlayerName"));
         Assert.Equal(Color.white, Play.Get<SpriteRenderer>("ChoosePlayer11").color);
-        Assert.NotNull(Engine.Find("ArrowRight"));
+        Assert.NotNull(Program.Find("ArrowRight"));
         Play.Run("send Camera Scroll_Right", "wait 2");
         Assert.Equal("Pietroski", Play.Text("PlayerName"));
     }
@@ -72,12 +72,12 @@ public class SelectionTests
     {
         Play.Run("wait 2");
         Assert.Equal(Lev5UtilityScript.Get_Translation_Value(text), Play.Text("Slide1Text"));
-        Assert.Equal(leftArrow, Engine.Find("LeftArrow") != null);
-        Assert.Equal(!leftArrow, Engine.Find("RightArrow") != null);
-        Assert.Equal(!leftArrow, Engine.Find("LeftCover") != null);
-        Assert.Equal(leftArrow, Engine.Find("RightCover") != null);
-        Assert.Equal(back, Engine.Find("BackButton") != null);
-        Assert.Equal(x, Engine.Find("SlideScroller").transform.position.x);
+        Assert.Equal(leftArrow, Program.Find("LeftArrow") != null);
+        Assert.Equal(!leftArrow, Program.Find("RightArrow") != null);
+        Assert.Equal(!leftArrow, Program.Find("LeftCover") != null);
+        Assert.Equal(leftArrow, Program.Find("RightCover") != null);
+        Assert.Equal(back, Program.Find("BackButton") != null);
+        Assert.Equal(x, Program.Find("SlideScroller").transform.position.x);
         Assert.Equal(next, Play.Text("NextText"));
     }
 
@@ -96,9 +96,9 @@ public class SelectionTests
         Play.Run("send Camera Next");
         Page("Tutorial_Step5", false, true, -30f, "NEXT >");
         Play.Run("send Camera Next", "wait 2");
-        Assert.Null(Engine.Find("SlidePanel"));
-        Assert.NotNull(Engine.Find("SlidePowerUpPanel"));
-        Assert.Equal(-40f, Engine.Find("SlideScroller").transform.position.x);
+        Assert.Null(Program.Find("SlidePanel"));
+        Assert.NotNull(Program.Find("SlidePowerUpPanel"));
+        Assert.Equal(-40f, Program.Find("SlideScroller").transform.position.x);
         Assert.Equal("PLAY >>", Play.Text("NextText"));
         Play.Run("send Camera Back");
         Page("Tutorial_Step5", false, true, -30f, "NEXT >");

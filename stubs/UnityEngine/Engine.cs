@@ -80,11 +80,6 @@ namespace UnityEngine
             animator.clips[trigger] = (length, eventMethod);
         }
 
-        public static GameObject Find(string name)
-        {
-            return Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-
         /// <summary>
         /// Loads a scene at once, as the player does at start.
         /// </summary>

@@ -23,8 +23,7 @@ public class GameMenuTests
         Start();
         Endless.Take("clock", true);
         float slowed = Endless.Obstacles(true).Last().ScrollingSpeed;
-        Program.Paced = true;
-        try
+        Play.Paced(() =>
         {
             Endless.Dodge(2f);
             Play.Run("key Escape", "wait 0.1");
@@ -51,19 +50,14 @@ public class GameMenuTests
             Endless.Dodge(1f);
             Assert.False(Endless.Over);
             Assert.Equal(slowed + 0.5f, Endless.Obstacles(true).Last().ScrollingSpeed, 3);
-        }
-        finally
-        {
-            Program.Paced = false;
-        }
+        });
     }
 
     [Fact]
     public void TimeAttackClockStopsWhilePaused()
     {
         Start("TimeAttack");
-        Program.Paced = true;
-        try
+        Play.Paced(() =>
         {
             Play.Run("wait 0.5", "send Canvas PauseGame", "wait 0.1");
             string time = Play.Text("CurrentScore");
@@ -71,11 +65,7 @@ public class GameMenuTests
             Assert.Equal(time, Play.Text("CurrentScore"));
             Play.Run("wait 3.1");
             Assert.NotEqual(time, Play.Text("CurrentScore"));
-        }
-        finally
-        {
-            Program.Paced = false;
-        }
+        });
     }
 
     [Fact]

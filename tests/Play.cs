@@ -36,6 +36,22 @@ public static class Play
         Engine.Printed.Clear();
     }
 
+    /// <summary>
+    /// Plays with the frames paced at 60 a second, where the scripts read the wall clock.
+    /// </summary>
+    public static void Paced(System.Action play)
+    {
+        Program.Paced = true;
+        try
+        {
+            play();
+        }
+        finally
+        {
+            Program.Paced = false;
+        }
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string command in commands)

@@ -1,5 +1,4 @@
-// EndlessLevel in time-attack mode, played through the host; the clock is the wall clock, so the
-// frames are paced where it is read.
+// EndlessLevel in time-attack mode, played through the host; its clock is the wall clock.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -17,19 +16,6 @@ public class TimeAttackTests
         Play.Run("load EndlessLevel", "wait 0.05");
     }
 
-    private static void Paced(Action play)
-    {
-        Program.Paced = true;
-        try
-        {
-            play();
-        }
-        finally
-        {
-            Program.Paced = false;
-        }
-    }
-
     private static string Snapshot()
     {
         Play.Run("wait 5");
@@ -41,11 +27,11 @@ public class TimeAttackTests
     {
         Start(record: 65430);
         Assert.True(Engine.Objects.First(g => g.name == "ChallengeFriend").activeSelf);
-        Paced(() => Endless.Dodge(1.5f));
+        Play.Paced(() => Endless.Dodge(1.5f));
         Assert.Matches(@"^Time: 01\.[2-9]\d$", Play.Text("CurrentScore"));
         Assert.Equal("Best: 1:05.43", Play.Text("CurrentRecord"));
         Assert.All(Endless.Obstacles(true).Concat(Endless.Obstacles(false)), b => Assert.Equal(3f, b.ScrollingSpeed));
-        Paced(() => Endless.Dodge(3f));
+        Play.Paced(() => Endless.Dodge(3f));
         Assert.All(Endless.Obstacles(true).Concat(Endless.Obstacles(false)), b => Assert.Equal(3.2f, b.ScrollingSpeed, 3));
         Assert.DoesNotContain(Engine.Objects, g => g.name.StartsWith("PowerUp_"));
     }
@@ -68,7 +54,7 @@ public class TimeAttackTests
     {
         Start();
         Lev5GPlayManager.Instance.Authenticate();
-        Paced(() => Endless.Dodge(0.5f));
+        Play.Paced(() => Endless.Dodge(0.5f));
         Endless.Lose();
         int record = PlayerPrefs.GetInt("RecordScore_TimeAttack");
         Assert.True(record >= 400);

@@ -6,11 +6,6 @@ using UnityEngine;
 
 public static class Endless
 {
-    public static Lev5Manager Manager
-    {
-        get { return Program.Find("Camera").GetComponent<Lev5Manager>(); }
-    }
-
     public static Lev5PlayerScript Player(bool left)
     {
         return Play.Get<Lev5PlayerScript>(left ? "PlayerLeft" : "PlayerRight");

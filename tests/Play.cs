@@ -60,11 +60,6 @@ public static class Play
         }
     }
 
-    public static string Show(string name)
-    {
-        return Program.Show(name);
-    }
-
     public static T Get<T>(string name)
     {
         return Program.Lookup(name).GetComponent<T>();

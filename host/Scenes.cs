@@ -132,6 +132,7 @@ public static class Scenes
         main.GooglePlayStillLoadingUI = Inactive("GooglePlayStillLoading");
         main.GooglePlayBadgeUI = Make("GooglePlayBadge");
         main.GooglePlayBadgeNumberUI = Make("GooglePlayBadgeNumber", 0f, 0f, main.GooglePlayBadgeUI);
+        Renderer(main.GooglePlayBadgeNumberUI, null);
 
         Make("Version").AddComponent<Lev5VersionScript>().VersionTextUI = Make("VersionText", 0f, -4.8f).AddComponent<Text>();
     }
@@ -201,6 +202,7 @@ public static class Scenes
 
     private static void Options()
     {
+        Analytics();
         MainCamera();
         Canvas();
         Lev5OptionScript options = Make("Options").AddComponent<Lev5OptionScript>();

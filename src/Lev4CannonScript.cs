@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns touches or left clicks into onCannonTouch on whatever collider is under the pointer.
+/// Turns touches or left clicks on this cannon's own collider into onCannonTouch.
 /// </summary>
 public class Lev4CannonScript : MonoBehaviour {
 

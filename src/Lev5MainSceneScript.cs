@@ -211,6 +211,15 @@ if (PlayerPrefs.GetString("GooglePlayAuth", "N") == "Y" && !Lev5GPlayManager.Ins
     Lev5UtilityScript.GooglePlay_CheckStatus();
     }
 
+// Once signed in, the shield badge shows the pending invitations (none hides it)
+if (Lev5GPlayManager.Instance.Authenticated && !bTurnDone)
+    {
+    bTurnDone = true;
+    int invitations = Lev5GPlayManager.GetInvitationNumber();
+    GooglePlayBadgeUI.SetActive(invitations > 0);
+    GooglePlayBadgeNumberUI.GetComponent<SpriteRenderer>().sprite = Array.Find(ShieldNumberSprites, t => t.name == "text_" + Math.Min(invitations, 11));
+    }
+
 // Display GooglePlay status
 GooglePlayUI.text = "Auth=" + Lev5GPlayManager.Instance.Authenticated + " Ing=" + Lev5GPlayManager.Instance.Authenticating;
 }

@@ -72,7 +72,7 @@ public class ArcadeTests
         Endless.Dodge(30f, () => Play.Text("CurrentScore") == "Score: 2");
         Endless.Lose();
         Assert.True(Endless.Over);
-        Assert.Equal(Lev5UtilityScript.ConvertColor(122, 10, 10, 255), new[] { true, false }.Select(l => Endless.Player(l).GetComponent<SpriteRenderer>().color).First(c => c != Color.white));
+        Assert.Equal(Lev5UtilityScript.ConvertColor(122, 10, 10, 255), new[] { true, false }.Select(l => Endless.Player(l).GetComponent<SpriteRenderer>().color).First(c => !c.Equals(Color.white)));
         int score = PlayerPrefs.GetInt("RecordScore");
         Assert.True(score >= 2);
         Assert.Equal("Best: " + score, Play.Text("Best"));

@@ -154,7 +154,7 @@ public class GameMenuTests
         Play.Run("send Store RestorePurchases");
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", Play.Printed);
 
-        store.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("coins", ProductType.Consumable))));
+        store.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("coins", ProductType.NonConsumable))));
         Assert.Equal("false", PlayerPrefs.GetString("NOADS", "false"));
         Assert.True(Engine.Objects.First(g => g.name == "NoAdsButton").activeSelf);
         store.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("removeads", ProductType.NonConsumable))));

@@ -123,6 +123,22 @@ public class MainMenuTests
     }
 
     [Fact]
+    public void BadgeShowsThePendingChallengesOnceSignedIn()
+    {
+        Play.Start("MainMenu");
+        Play.Run("wait 0.1");
+        Assert.False(Engine.Objects.First(g => g.name == "GooglePlayBadge").activeSelf);
+        Play.Run("load EndlessLevel", "wait 0.05", "send Canvas SignInGooglePlay", "wait 0.1", "send Canvas ChallengeFriend");
+        Play.Run("send Canvas BackToHome", "wait 0.5");
+        Assert.Equal("MainMenu", Play.Scene);
+        Assert.NotNull(Program.Find("GooglePlayBadge"));
+        Assert.Equal("text_1", Play.Get<SpriteRenderer>("GooglePlayBadgeNumber").sprite.name);
+
+        Play.Run("wait 3", "tap MenuChallenges", "wait 0.1", "load MainMenu", "wait 0.1");
+        Assert.Null(Program.Find("GooglePlayBadge"));
+    }
+
+    [Fact]
     public void ServiceSceneSignsInAndGetsAToken()
     {
         Play.Start("GPService");

@@ -1,4 +1,5 @@
 // Options, Achievements and Credits, played through the host.
+using System.Net;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -50,6 +51,17 @@ public class OptionsTests
         Assert.Equal("Options", PlayerPrefs.GetString("ComeFrom"));
         Play.Run("load Options", "send Options Start_Credits", "wait 0.5");
         Assert.Equal("Credits", Play.Scene);
+    }
+
+    [Fact]
+    public void OptionsShareTheSavedRecord()
+    {
+        Play.Start("Options");
+        PlayerPrefs.SetString("Language", "en");
+        PlayerPrefs.SetInt("RecordScore", 1234);
+        Play.Run("send Canvas ShareOn_FaceBook_Click");
+        Assert.Contains("Analytics: event Sharing/FaceBook/0", Play.Printed);
+        Assert.Contains(Play.Printed, l => l.StartsWith("OpenURL: http://www.facebook.com/dialog/feed?") && l.Contains("&description=" + WebUtility.UrlEncode("Hey! Check out my new Record of 1,234 points! Can you beat it? #DoubleRush") + "&"));
     }
 
     [Fact]

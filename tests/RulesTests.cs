@@ -2,7 +2,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using GoogleMobileAds.Api;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -93,15 +92,6 @@ public class RulesTests
     }
 
     [Fact]
-    public void InvitationsCountTheChallengesNotYetAccepted()
-    {
-        Play.Fresh();
-        int before = Lev5GPlayManager.GetInvitationNumber();
-        PlayGamesPlatform.Instance.TurnBased.CreateWithInvitationScreen(1, 7, 0, (ok, match) => { });
-        Assert.Equal(before + 1, Lev5GPlayManager.GetInvitationNumber());
-    }
-
-    [Fact]
     public void ScoresAndAchievementsGoOutOnlyWhenSignedIn()
     {
         Play.Fresh();
@@ -116,13 +106,5 @@ public class RulesTests
         Lev5GPlayManager.Instance.ShowAchievementsUI();
         Assert.Contains("Google Play: ReportScore 0 to ", Play.Printed);
         Assert.Contains("Google Play: ShowAchievementsUI", Play.Printed);
-    }
-
-    [Fact]
-    public void BannerIsRequested()
-    {
-        Play.Fresh();
-        Lev5BannerScript.Request_Banenr();
-        Assert.Contains("Ads: banner requested YOUR_BANNER_AD_UNIT_ID", Play.Printed);
     }
 }

@@ -39,16 +39,11 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Began
     }
 
     public enum KeyCode
     {
-        None,
         Escape,
         Space,
         P,

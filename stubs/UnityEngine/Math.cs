@@ -34,11 +34,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-        }
     }
 
     public struct Vector3
@@ -170,26 +165,6 @@ namespace UnityEngine
         public bool Equals(Color other)
         {
             return r == other.r && g == other.g && b == other.b && a == other.a;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Color c && Equals(c);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(r, g, b, a);
-        }
-
-        public static bool operator ==(Color x, Color y)
-        {
-            return x.Equals(y);
-        }
-
-        public static bool operator !=(Color x, Color y)
-        {
-            return !x.Equals(y);
         }
 
         public override string ToString()

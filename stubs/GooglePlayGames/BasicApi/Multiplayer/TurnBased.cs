@@ -78,18 +78,12 @@ namespace GooglePlayGames.BasicApi.Multiplayer
             AutoMatching,
             Cancelled,
             Complete,
-            Expired,
-            Unknown,
-            Deleted
+            Expired
         }
 
         public enum MatchTurnStatus
         {
-            Complete,
-            Invited,
-            MyTurn,
-            TheirTurn,
-            Unknown
+            MyTurn
         }
 
         public string MatchId { get; internal set; }
@@ -116,9 +110,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
     {
         public enum InvType
         {
-            RealTime,
-            TurnBased,
-            Unknown
+            TurnBased
         }
 
         public string InvitationId { get; internal set; }

@@ -127,7 +127,7 @@ public class MainMenuTests
     {
         Play.Start("MainMenu");
         Play.Run("wait 0.1");
-        Assert.False(Engine.Objects.First(g => g.name == "GooglePlayBadge").activeSelf);
+        Assert.Null(Program.Find("GooglePlayBadge"));
         Play.Run("load EndlessLevel", "wait 0.05", "send Canvas SignInGooglePlay", "wait 0.1", "send Canvas ChallengeFriend");
         Play.Run("send Canvas BackToHome", "wait 0.5");
         Assert.Equal("MainMenu", Play.Scene);

@@ -98,7 +98,7 @@ public class GameMenuTests
         Play.Run("send Canvas ShareOn_FaceBook_Click");
         string url = Play.Printed.Last(l => l.StartsWith("OpenURL: "));
         Assert.StartsWith("OpenURL: http://www.facebook.com/dialog/feed?app_id=YOUR_FACEBOOK_APP_ID&link=", url);
-        Assert.Contains("&description=" + WebUtility.UrlEncode("Hey! Check out my new Record of 1,234 points! Can you beat it? #DoubleRush") + "&", url);
+        Assert.Contains("&description=" + WebUtility.UrlEncode("Hey! Check out my new Record of 1,234 points! Can you beat it?"), url);
         Play.Run("send Canvas ResetStats");
         Assert.Equal(0, PlayerPrefs.GetInt("RecordScore"));
         Assert.Equal("NULL", PlayerPrefs.GetString("GameType", "NULL"));

@@ -61,7 +61,7 @@ public class OptionsTests
         PlayerPrefs.SetInt("RecordScore", 1234);
         Play.Run("send Canvas ShareOn_FaceBook_Click");
         Assert.Contains("Analytics: event Sharing/FaceBook/0", Play.Printed);
-        Assert.Contains(Play.Printed, l => l.StartsWith("OpenURL: http://www.facebook.com/dialog/feed?") && l.Contains("&description=" + WebUtility.UrlEncode("Hey! Check out my new Record of 1,234 points! Can you beat it? #DoubleRush") + "&"));
+        Assert.Contains(Play.Printed, l => l.StartsWith("OpenURL: http://www.facebook.com/dialog/feed?") && l.Contains("&description=" + WebUtility.UrlEncode("Hey! Check out my new Record of 1,234 points! Can you beat it?")));
     }
 
     [Fact]

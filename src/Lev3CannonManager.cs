@@ -32,7 +32,8 @@ public class Lev3CannonManager : MonoBehaviour
         Vector3 bulletPosition = new Vector3(gameObject.transform.position.x + xDiff, gameObject.transform.position.y, 0.00f);
 
         GameObject playerBullet = Resources.Load("Prefab/PlayerBall") as GameObject;
-        // This ball is given no BallDirection.
         GameObject newInstanceBullet = Instantiate(playerBullet, bulletPosition, playerBullet.transform.rotation) as GameObject;
+        // The ball's direction has to be set here, because a ball with no direction never moves.
+        newInstanceBullet.GetComponent<BallScript>().BallDirection = dir;
     }
 }

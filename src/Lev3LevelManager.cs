@@ -57,7 +57,7 @@ public class Lev3LevelManager : MonoBehaviour
                 {
                     // The first box starts below the bottom edge of the screen, 100 px plus one
                     // box height down, so it scrolls into view.
-                    pos = Camera.main.ScreenToWorldPoint(new Vector3((float)(Screen.width / 2), -100.0f - BoxSize, Camera.main.nearClipPlane));
+                    pos = Camera.main.ScreenToWorldPoint(new Vector3((float)(Screen.width / 2), -100.0f, Camera.main.nearClipPlane)) - Vector3.up * BoxSize;
                 }
                 else
                 {
@@ -97,14 +97,15 @@ public class Lev3LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Recycles the box that triggered: it moves below the last box in the list and gets a new
-    /// random sprite.
+    /// Recycles the box that triggered: it moves one box height below the last box in the list and
+    /// gets a new random sprite. The height is the last box's, as the recycled box is inactive
+    /// here and an inactive renderer's bounds are empty.
     /// </summary>
     public void MoveBoxToTheEnd(GameObject BoxToMove)
     {
         //Each time just change Prefab position and notice where is the last element
         Vector3 newPosition = listLinePrefab[listLinePrefab.Count - 1].transform.position;
-        float BoxSize = BoxToMove.GetComponent<SpriteRenderer>().bounds.size.y;
+        float BoxSize = listLinePrefab[listLinePrefab.Count - 1].GetComponent<SpriteRenderer>().bounds.size.y;
         newPosition.y -= BoxSize;
 
         BoxToMove.transform.position = newPosition;

@@ -220,18 +220,20 @@ public class Lev4LevelManager : MonoBehaviour
 
     /// <summary>
     /// Recycles a box below the last one in the list with a new random style. The offset is half
-    /// the old height plus half the new height, measured before and after the style change.
+    /// the last box's height plus half the new height, measured after the style change on the
+    /// new sprite itself, as the recycled box is inactive here and an inactive renderer's bounds
+    /// are empty.
     /// </summary>
     public void MoveBoxToTheEnd(GameObject BoxToMove)
     {
-        float BoxSize = BoxToMove.GetComponent<SpriteRenderer>().bounds.size.y * 0.5f;
+        float BoxSize = listLinePrefab[listLinePrefab.Count - 1].GetComponent<SpriteRenderer>().bounds.size.y * 0.5f;
         DefineNewBoxStyle(BoxToMove);
 
         // Read after the restyle so the size of the new sprite is used.
         Vector3 newPosition = listLinePrefab[listLinePrefab.Count - 1].transform.position;
 
         //BoxSize..DifferentBoxSizes must be divided by 2
-        newPosition.y -= (BoxToMove.GetComponent<SpriteRenderer>().bounds.size.y * 0.5f) + BoxSize;
+        newPosition.y -= (BoxToMove.GetComponent<SpriteRenderer>().sprite.bounds.size.y * 0.5f) + BoxSize;
 
         BoxToMove.transform.position = newPosition;
         BoxToMove.SetActive(true);
@@ -320,11 +322,12 @@ public class Lev4LevelManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // TimeUpdate is not called here, so nothing shown drives the Level 4 timer.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             //Restart screen game
             Application.LoadLevel(Application.loadedLevelName);
         }
+
+        TimeUpdate();
     }
 }

@@ -33,7 +33,8 @@ public class Lev5GPServiceScript : MonoBehaviour {
 			mWaitingForAuth = true;
 			mStatusText.text = "Authenticating...";
 			Social.localUser.Authenticate((bool success) => {
-				mWaitingForAuth = false;
+				// A failed or cancelled sign-in is not tried again each frame.
+				mWaitingForAuth = !success;
 				if (success ) {
 					mStatusText.text = "Welcome " + Social.localUser.userName;
 					

@@ -85,9 +85,10 @@ void Awake()
         {
         BackgroundLeft.GetComponent<SpriteRenderer>().color = listBackgroundColors[UnityEngine.Random.Range(0, listBackgroundColors.Count)];
         // Removing the left colour means the right panel never gets the same one, unless the list
-        // holds duplicates. With a single colour the list is then empty and the next index throws.
-        // The removal also changes the serialized list for the rest of this instance.
-        listBackgroundColors.Remove (BackgroundLeft.GetComponent<SpriteRenderer>().color);
+        // holds duplicates. A single colour stays, so both panels get it. The removal also changes
+        // the serialized list for the rest of this instance.
+        if (listBackgroundColors.Count > 1)
+            listBackgroundColors.Remove (BackgroundLeft.GetComponent<SpriteRenderer>().color);
         BackgroundRight.GetComponent<SpriteRenderer>().color = listBackgroundColors[UnityEngine.Random.Range(0, listBackgroundColors.Count)];
         }
 
@@ -167,10 +168,11 @@ public void StartGameAnimation()
 {
 bSecondMenuDisplayed = false;
 
-// Clearing the tween list before Stop drops pending tweens, including delayed ones, so none of
-// them can start after the exit animation begins.
-iTween.tweens.Clear();
+// Stop finds the tweens through the tween list, so it runs before the list is cleared; that drops
+// pending tweens, including delayed ones, so none of them can start after the exit animation
+// begins.
 iTween.Stop();
+iTween.tweens.Clear();
 
     iTween.MoveTo(BackMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.25f, "EaseType", "spring"}));
     iTween.MoveTo(TimeAttackMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.2f }));

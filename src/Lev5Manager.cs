@@ -1262,7 +1262,7 @@ public class Lev5Manager : MonoBehaviour
                 break;
 
             case "lev5icons_cloud":
-                GameObject fogPowerUpCloud = PowerUpTag == "lev5icons_cloud" ? new GameObject() : null;
+                GameObject fogPowerUpCloud = null;
                 if (playerScript.ScreenSize == "L")
                 {
                     fogPowerUpCloud = FogLeftItem;
@@ -1494,12 +1494,14 @@ public class Lev5Manager : MonoBehaviour
             TimeDiff = 5;
         }
 
+        System.DateTime StartTime = ppStop.StartTime;
         yield return new WaitForSeconds((float)TimeDiff);
 
         // When the wait ends during a pause, a game over or a notification, the entry is left in
         // the STOP list on purpose. The unpause handler then restarts it with its remaining time.
-        // While the entry stays, that half gets no new branches.
-        if (!bGameOver && !PowerUpNotificationShow && !bGamePaused)
+        // While the entry stays, that half gets no new branches. Once restarted, its StartTime is
+        // new, and the coroutine that was waiting before leaves it to the restarted one.
+        if (!bGameOver && !PowerUpNotificationShow && !bGamePaused && ppStop.StartTime == StartTime)
         {
             UnityEngine.Debug.Log("Restored in " + TimeDiff);
             if (playerScript.ScreenSize == "L")
@@ -1570,11 +1572,13 @@ public class Lev5Manager : MonoBehaviour
             TimeDiff = 5;
         }
 
+        System.DateTime StartTime = ppPowerUp.StartTime;
         yield return new WaitForSeconds((float)TimeDiff);
 
         // The speed is given back only while play is running. Otherwise the entry stays listed and
-        // is restarted with its leftover time on unpause.
-        if (!bGameOver && !PowerUpNotificationShow && !bGamePaused)
+        // is restarted with its leftover time on unpause. Once restarted, its StartTime is new, and
+        // the coroutine that was waiting before leaves it to the restarted one.
+        if (!bGameOver && !PowerUpNotificationShow && !bGamePaused && ppPowerUp.StartTime == StartTime)
         {
             UnityEngine.Debug.Log("Restored " + PowerUpName + " in " + TimeDiff);
 
@@ -1628,7 +1632,8 @@ public class Lev5Manager : MonoBehaviour
 
     /// <summary>
     /// The notification halts scrolling and music and sets PowerUpNotificationShow, which blocks
-    /// input, spawning and the timers until the countdown after HidePowerUpNotification ends.
+    /// input, spawning and the timers until the countdown after HidePowerUpNotification ends. As
+    /// at a pause, the timed effects get their end times stamped, and the countdown restarts them.
     /// </summary>
     public void Show_PowerUp_Notification(Sprite PowerUpSprite)
     {
@@ -1636,6 +1641,7 @@ public class Lev5Manager : MonoBehaviour
 
         BackgroundMusic.Pause();
         SetScrolling_StartStop(true);
+        Manage_PowerUp_Restarting_onPause();
 
         PowerUpNotificationName = PowerUpSprite.name;
         PowerUpNotificationImage.GetComponent<Image>().sprite = PowerUpSprite;
@@ -1852,6 +1858,7 @@ public class Lev5Manager : MonoBehaviour
             CountDownLabel.gameObject.SetActive(false);
             SetScrolling_StartStop(false);
             PowerUpNotificationShow = false;
+            Manage_PowerUp_Restarting_onUnPause();
         }
     }
 

@@ -137,8 +137,8 @@ public class Lev5UtilityScript : MonoBehaviour {
 		
 	/// <summary>
 	/// Keeps the match in mMatch. With no data this is the first turn: it builds fresh match data
-	/// and sends it. With data, it starts the game and returns, so the turn and completion checks
-	/// below run only for a match without data.
+	/// and sends it. With data, it starts the game and returns only on our turn of an active match;
+	/// any other match goes on to the turn and completion checks below.
 	/// </summary>
 	private static void GooglePlay_LaunchMatch(TurnBasedMatch match)
 	{
@@ -169,17 +169,20 @@ public class Lev5UtilityScript : MonoBehaviour {
 			Debug.Log ("Seed: " + mMatchData.RandomSeed);
 
 			// The level scene is started in time attack mode with the seed from the match data.
-			PlayerPrefs.SetString("GameType", "TimeAttack");
-			PlayerPrefs.SetInt("RadomSeed", mMatchData.RandomSeed);
+			if (mMatch.TurnStatus == TurnBasedMatch.MatchTurnStatus.MyTurn && mMatch.Status == TurnBasedMatch.MatchStatus.Active)
+			{
+				PlayerPrefs.SetString("GameType", "TimeAttack");
+				PlayerPrefs.SetInt("RadomSeed", mMatchData.RandomSeed);
 
-			SceneManager.LoadScene("EndlessLevel");
-			return;
+				SceneManager.LoadScene("EndlessLevel");
+				return;
+			}
 		}
 
 		//It's our turn - update the match data and take the turn
 		if (mMatch.TurnStatus == TurnBasedMatch.MatchTurnStatus.MyTurn)
 		{
-			// Only a match without data gets here, so this branch sends the first turn.
+			// A match without data sends the first turn here.
 			if (mMatch.Data == null)
 			{
 				string pendingParticipantId = DecideNextToPlay();

@@ -147,5 +147,14 @@ public class MainMenuTests
         Play.Run("wait 0.1");
         Assert.Equal("Welcome " + System.Environment.UserName, Play.Text("StatusText"));
         Assert.Contains("Token received: True", Play.Printed);
+
+        // On a device where the sign-in fails, the page says so and does not try again by itself.
+        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+        Social.Active = new UnityEngine.SocialPlatforms.Local();
+        Play.Run("wait 0.1");
+        Assert.Equal("Authentication failed.", Play.Text("StatusText"));
+        GooglePlayGames.PlayGamesPlatform.Activate();
+        Play.Run("wait 0.1");
+        Assert.Equal("Authentication failed.", Play.Text("StatusText"));
     }
 }

@@ -46,6 +46,12 @@ public class PowerUpTests
         Assert.Equal(Speed(true) + 1f, Speed(false), 3);
         Endless.Dodge(5.1f);
         Assert.Equal(Speed(true), Speed(false), 3);
+
+        // After a brief pause the shuttle still wears off once, 5 s of play after it was taken.
+        Endless.Take("shuttle", false);
+        Play.Run("send Canvas PauseGame", "wait 0.1", "send Canvas PauseGame", "wait 3.1");
+        Endless.Dodge(5.1f);
+        Assert.Equal(Speed(true), Speed(false), 3);
     }
 
     [Fact]
@@ -176,9 +182,14 @@ public class PowerUpTests
     public void HundredPointsUnlockTheNextPowerUpAndTheCountdownResumesPlay()
     {
         Start();
-        while (Program.Find("PowerUpNotification") == null)
+        while (Endless.Score < 80)
         {
             Endless.Take("point10", Endless.Score % 20 == 0);
+        }
+        Endless.Take("shuttle", false);
+        while (Program.Find("PowerUpNotification") == null)
+        {
+            Endless.Take("point10", true);
         }
         Assert.InRange(Endless.Score, 100, 110);
         Assert.Equal("Y", PlayerPrefs.GetString("PowerUp_lev5icons_point"));
@@ -201,6 +212,9 @@ public class PowerUpTests
         Endless.Take("point10", true);
         Endless.Take("point10", false);
         Assert.True(Endless.Score >= 120);
+        // The shuttle taken just before the notification wears off after it, with its leftover time.
+        Endless.Dodge(5f);
+        Assert.Equal(Speed(true), Speed(false), 3);
     }
 
     [Fact]

@@ -90,23 +90,33 @@ public class PrototypeTests
         Assert.Equal("15.9", Play.Text("TimeText"));
         Play.Run("wait 3.5");
         Assert.True(boxes[0].transform.position.y > 3f);
-        Play.Run("wait 0.6");
-        Assert.Equal(boxes.Min(b => b.transform.position.y), boxes[0].transform.position.y);
-        Play.Run("wait 1.9");
+        Play.Run("wait 0.9");
+        Assert.Equal(boxes[14].transform.position.y - Height(boxes[14]), boxes[0].transform.position.y, 3);
+        TimerRunsOut("wait 1.9", boxes[3].transform);
+
+        Play.Run("send CannonLeft CannonLeft_Click", "send CannonRight CannonRight_Click");
+        List<GameObject> balls = Engine.Objects.Where(g => g.name == "PlayerBall(Clone)").ToList();
+        Assert.Equal(new[] { -2.1f, 2.1f }, balls.Select(b => b.transform.position.x));
+        Play.Run("wait 0.1");
+        Assert.True(balls[0].transform.position.x > -2f && balls[1].transform.position.x < 2f);
+        Play.Run("key Escape", "wait 0.05");
+        Assert.Equal("15.9", Play.Text("TimeText"));
+    }
+
+    /// <summary>
+    /// Runs the timer on to magenta, red and 0.0, after which the box stands still.
+    /// </summary>
+    private static void TimerRunsOut(string untilMagenta, Transform box)
+    {
+        Play.Run(untilMagenta);
         Assert.Equal(Color.magenta, Play.Get<UnityEngine.UI.Text>("TimeText").color);
         Play.Run("wait 5");
         Assert.Equal(Color.red, Play.Get<UnityEngine.UI.Text>("TimeText").color);
         Play.Run("wait 4");
         Assert.Equal("0.0", Play.Text("TimeText"));
-        float y = boxes[3].transform.position.y;
+        float y = box.position.y;
         Play.Run("wait 0.5");
-        Assert.Equal(y, boxes[3].transform.position.y);
-
-        Play.Run("send CannonLeft CannonLeft_Click", "send CannonRight CannonRight_Click");
-        List<GameObject> balls = Engine.Objects.Where(g => g.name == "PlayerBall(Clone)").ToList();
-        Assert.Equal(new[] { -2.1f, 2.1f }, balls.Select(b => b.transform.position.x));
-        Play.Run("key Escape", "wait 0.05");
-        Assert.Equal("15.9", Play.Text("TimeText"));
+        Assert.Equal(y, box.position.y);
     }
 
     private static List<GameObject> Boxes()
@@ -161,14 +171,25 @@ public class PrototypeTests
         float top = first.transform.position.y;
         Play.Run("wait " + ((7.05f - top) / 3f).ToString(System.Globalization.CultureInfo.InvariantCulture));
         Assert.Equal(Boxes().Min(b => b.transform.position.y), first.transform.position.y);
+        // Placed before the last box's step of this frame: one step's worth further down.
+        Assert.Equal((Height(boxes[19]) + Height(first)) / 2f + 0.05f, boxes[19].transform.position.y - first.transform.position.y, 3);
         Play.Run("key Escape", "wait 0.05");
         Assert.InRange(Program.Find("LinePrefab_1").transform.position.y, top - 0.2f, top + 0.2f);
+
+        Play.Run("wait 0.45");
+        Assert.Equal("15.4 s", Play.Text("TimeText"));
+        TimerRunsOut("wait 6", Program.Find("LinePrefab_1").transform);
+        Play.Run("tap CannonLeft", "wait 0.05");
+        Assert.Null(Ball("Player4(Clone)"));
     }
 
     [Fact]
     public void Level4ScoresThroughOpenBoxesAndBoundsAndKeepsTheBest()
     {
         Play.Start("Level4");
+        // A draw whose open boxes come up before the timer runs out.
+        UnityEngine.Random.seed = 2;
+        Play.Run("load Level4");
         FireThrough("box_open_right");
         Assert.Equal("1", Play.Text("PointText"));
         Assert.Equal(1, PlayerPrefs.GetInt("HS"));

@@ -5,6 +5,14 @@ namespace UnityEngine
     public class Sprite : Object
     {
         internal Vector2 pixels = new Vector2(256f, 256f);
+
+        /// <summary>
+        /// The pixel size / 100, whatever renders it.
+        /// </summary>
+        public Bounds bounds
+        {
+            get { return new Bounds { size = new Vector3(pixels.x / 100f, pixels.y / 100f, 0f) }; }
+        }
     }
 
     public class Material : Object
@@ -36,15 +44,16 @@ namespace UnityEngine
         public Color color = Color.white;
 
         /// <summary>
-        /// The sprite's pixel size / 100 times the scale.
+        /// The sprite's bounds times the scale; empty for an object of the scene that is not active
+        /// in the hierarchy, as in Unity.
         /// </summary>
         public Bounds bounds
         {
             get
             {
-                Vector2 size = sprite == null ? Vector2.zero : sprite.pixels;
+                Vector3 size = sprite == null || !(gameObject.activeInHierarchy || gameObject.isAsset) ? new Vector3() : sprite.bounds.size;
                 Vector3 scale = transform.localScale;
-                return new Bounds { size = new Vector3(size.x / 100f * scale.x, size.y / 100f * scale.y, 0f) };
+                return new Bounds { size = new Vector3(size.x * scale.x, size.y * scale.y, 0f) };
             }
         }
     }

@@ -89,8 +89,8 @@ public class EmptyBoxScript : MonoBehaviour
         // The upper bound of Random.Range for ints is exclusive, so rn is 0 to 3 and covers all
         // four names.
         int rn = Random.Range(0, 4);
-        string targettt = sprl[rn];
-        Object item = Resources.Load("Sprites/" + targettt);
+        string spriteName = sprl[rn];
+        Object item = Resources.Load("Sprites/" + spriteName);
         Debug.Log(item.GetType());
         i++;
     }

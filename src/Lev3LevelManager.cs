@@ -57,7 +57,7 @@ public class Lev3LevelManager : MonoBehaviour
                 {
                     // The first box starts below the bottom edge of the screen, 100 px plus one
                     // box height down, so it scrolls into view.
-                    pos = Camera.main.ScreenToWorldPoint(new Vector3((float)(Screen.width / 2), -100.0f, Camera.main.nearClipPlane)) - Vector3.up * BoxSize;
+                    pos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, -100.0f, Camera.main.nearClipPlane)) - Vector3.up * BoxSize;
                 }
                 else
                 {

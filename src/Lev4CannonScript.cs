@@ -40,7 +40,7 @@ public class Lev4CannonScript : MonoBehaviour {
     void checkTouch(Vector2 Touchpos) {
         // The z of the screen point is 0, so with a perspective camera the world point would be at
         // the camera position. This depends on an orthographic camera.
-        Vector3 touch = Camera.main.ScreenToWorldPoint((Vector3)Touchpos);
+        Vector3 touch = Camera.main.ScreenToWorldPoint(Touchpos);
         Vector2 touchPoint = new Vector2(touch.x, touch.y);
         Collider2D hit = Physics2D.OverlapPoint(touchPoint);
         if(hit && hit.gameObject == gameObject) {

@@ -86,7 +86,7 @@ public class Lev4LevelManager : MonoBehaviour
                 {
                     // The first box is 250 px up from the bottom of the screen, horizontally
                     // centred.
-                    pos = Camera.main.ScreenToWorldPoint(new Vector3((float)(Screen.width / 2), 250.0f, Camera.main.nearClipPlane));
+                    pos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, 250.0f, Camera.main.nearClipPlane));
                     MinimumSize = pos.y;
                 }
                 else

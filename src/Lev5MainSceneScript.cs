@@ -93,7 +93,7 @@ void Awake()
         }
 
     // Menu items moved out of Camera bottom
-    Vector3 VectorOut = new Vector3(0, 0 - 8, 0 - 10);
+    Vector3 VectorOut = new Vector3(0, -8, -10);
     // Only these two start below the camera; the other items keep their scene positions before
     // tweening in.
     StartMenu.transform.position = VectorOut;
@@ -114,14 +114,14 @@ void Start()
 // Called when an animation start item entering the screen
 public void StartInitialAnimations()
 {
-    iTween.MoveTo(StartMenu.gameObject, iTween.Hash(new object[]{ "y", 2.5, "time", 1.0f, "EaseType", "spring" }));
+    iTween.MoveTo(StartMenu.gameObject, iTween.Hash("y", 2.5, "time", 1.0f, "EaseType", "spring"));
 
-    iTween.MoveTo(PowerUpsMenu.gameObject, iTween.Hash(new object[]{ "y", 1.0f, "time", 1.0f, "EaseType", "spring", "delay", 0.6f}));
-    iTween.MoveTo(LeaderBoardMenu.gameObject, iTween.Hash(new object[]{ "y", -0.5f, "time", 1.0f, "EaseType", "spring", "delay", 1.0f }));
-    iTween.MoveTo(OptionMenu.gameObject, iTween.Hash(new object[]{ "y", -2.0f, "time", 1.0f, "EaseType", "spring", "delay", 1.4f}));
+    iTween.MoveTo(PowerUpsMenu.gameObject, iTween.Hash("y", 1.0f, "time", 1.0f, "EaseType", "spring", "delay", 0.6f));
+    iTween.MoveTo(LeaderBoardMenu.gameObject, iTween.Hash("y", -0.5f, "time", 1.0f, "EaseType", "spring", "delay", 1.0f));
+    iTween.MoveTo(OptionMenu.gameObject, iTween.Hash("y", -2.0f, "time", 1.0f, "EaseType", "spring", "delay", 1.4f));
     // The last item to arrive triggers oncompleteStartAnimation, 2.8 s after start (1.8 s delay
     // plus 1.0 s move).
-    iTween.MoveTo(QuitMenu.gameObject, iTween.Hash(new object[]{ "y", -4.0f, "time", 1.0f, "EaseType", "spring", "delay", 1.8f, "oncomplete", "oncompleteStartAnimation"}));
+    iTween.MoveTo(QuitMenu.gameObject, iTween.Hash("y", -4.0f, "time", 1.0f, "EaseType", "spring", "delay", 1.8f, "oncomplete", "oncompleteStartAnimation"));
 
     // Animation for the scrolling pictures
 
@@ -129,10 +129,10 @@ public void StartInitialAnimations()
     Vector3 VectorIn = new Vector3(-1.53f, 2.58f,  20.0f);
     // Each picture travels 120 s (the other 100 s) and back; the different durations keep the two
     // out of sync.
-    iTween.MoveTo(ScrollingItem1.gameObject, iTween.Hash(new object[]{ "y", VectorIn.y, "x", VectorIn.x, "time", 120.0f, "EaseType", "linear", "delay", 0.0f, "looptype", "pingPong" }));
+    iTween.MoveTo(ScrollingItem1.gameObject, iTween.Hash("y", VectorIn.y, "x", VectorIn.x, "time", 120.0f, "EaseType", "linear", "delay", 0.0f, "looptype", "pingPong"));
 
     VectorIn = new Vector3(-38.9f, 14.2f,  20.0f);
-    iTween.MoveTo(ScrollingItem2.gameObject, iTween.Hash(new object[]{ "y", VectorIn.y, "x", VectorIn.x, "time", 100.0f, "EaseType", "linear", "delay", 0.0f, "looptype", "pingPong" }));
+    iTween.MoveTo(ScrollingItem2.gameObject, iTween.Hash("y", VectorIn.y, "x", VectorIn.x, "time", 100.0f, "EaseType", "linear", "delay", 0.0f, "looptype", "pingPong"));
     }
 
 // Called when an animation end is triggered between Game_1 and Game_2
@@ -141,9 +141,9 @@ public void StartGameTypeAnimation()
 // Stops remaining tweens so the exiting items do not fight the incoming ones.
 iTween.Stop();
 
-    iTween.MoveTo(ArcadeMenu.gameObject, iTween.Hash(new object[]{ "y", 2.5, "time", 1.0f, "EaseType", "spring"}));
-    iTween.MoveTo(TimeAttackMenu.gameObject, iTween.Hash(new object[]{ "y", 1.0f, "time", 1.0f, "EaseType", "spring", "delay", 0.6f}));
-    iTween.MoveTo(BackMenu.gameObject, iTween.Hash(new object[]{ "y", -4.0f, "time", 1.0f, "EaseType", "spring", "delay", 1.6f}));
+    iTween.MoveTo(ArcadeMenu.gameObject, iTween.Hash("y", 2.5, "time", 1.0f, "EaseType", "spring"));
+    iTween.MoveTo(TimeAttackMenu.gameObject, iTween.Hash("y", 1.0f, "time", 1.0f, "EaseType", "spring", "delay", 0.6f));
+    iTween.MoveTo(BackMenu.gameObject, iTween.Hash("y", -4.0f, "time", 1.0f, "EaseType", "spring", "delay", 1.6f));
 
     bEndStart = false; // required for the red overlay
     }
@@ -155,13 +155,13 @@ bSecondMenuDisplayed = true;
 
 iTween.Stop();
 
-    iTween.MoveTo(QuitMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring"}));
-    iTween.MoveTo(OptionMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.2f }));
-    iTween.MoveTo(LeaderBoardMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.4f }));
-    iTween.MoveTo(PowerUpsMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.6f}));
+    iTween.MoveTo(QuitMenu.gameObject, iTween.Hash("y", -8f, "time", 0.5f, "EaseType", "spring"));
+    iTween.MoveTo(OptionMenu.gameObject, iTween.Hash("y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.2f));
+    iTween.MoveTo(LeaderBoardMenu.gameObject, iTween.Hash("y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.4f));
+    iTween.MoveTo(PowerUpsMenu.gameObject, iTween.Hash("y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.6f));
     // StartMenu leaves last, after a 0.8 s delay, so onEndAnimation fires only once every item is
     // off screen.
-    iTween.MoveTo(StartMenu.gameObject, iTween.Hash(new object[]{ "y", -8, "time", 0.5f, "EaseType", "spring", "delay", 0.8f, "oncomplete", "onEndAnimation"}));
+    iTween.MoveTo(StartMenu.gameObject, iTween.Hash("y", -8, "time", 0.5f, "EaseType", "spring", "delay", 0.8f, "oncomplete", "onEndAnimation"));
 }
 
 public void StartGameAnimation()
@@ -174,10 +174,10 @@ bSecondMenuDisplayed = false;
 iTween.Stop();
 iTween.tweens.Clear();
 
-    iTween.MoveTo(BackMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.25f, "EaseType", "spring"}));
-    iTween.MoveTo(TimeAttackMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.2f }));
+    iTween.MoveTo(BackMenu.gameObject, iTween.Hash("y", -8f, "time", 0.25f, "EaseType", "spring"));
+    iTween.MoveTo(TimeAttackMenu.gameObject, iTween.Hash("y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.2f));
     // Arcade leaves last, so its completion runs onEndAnimation.
-    iTween.MoveTo(ArcadeMenu.gameObject, iTween.Hash(new object[]{ "y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.4f, "oncomplete", "onEndAnimation"}));
+    iTween.MoveTo(ArcadeMenu.gameObject, iTween.Hash("y", -8f, "time", 0.5f, "EaseType", "spring", "delay", 0.4f, "oncomplete", "onEndAnimation"));
 }
 
 // For GooglePlay option

@@ -2020,13 +2020,13 @@ public class Lev5Manager : MonoBehaviour
     private bool IsPointerOverUI(int fingerId)
     {
         UnityEngine.EventSystems.EventSystem system = UnityEngine.EventSystems.EventSystem.current;
-        return !((system.IsPointerOverGameObject(fingerId) && system.currentSelectedGameObject != null));
+        return !(system.IsPointerOverGameObject(fingerId) && system.currentSelectedGameObject != null);
     }
 
     private bool IsPointerOverUI()
     {
         UnityEngine.EventSystems.EventSystem system = UnityEngine.EventSystems.EventSystem.current;
-        return !((system.IsPointerOverGameObject() && system.currentSelectedGameObject != null));
+        return !(system.IsPointerOverGameObject() && system.currentSelectedGameObject != null);
     }
 
     /// <summary>

@@ -1188,30 +1188,30 @@ public class Lev5Manager : MonoBehaviour
                 if (PowerUpTag == "lev5icons_shuttle")
                 {
                     audioSrc.PlayOneShot(shuttle_sound);
-                    Delta = 1f;
+                    Delta = ScrollingSpeed_Shuttle;
                     if (playerScript.ScreenSize == "L")
                     {
-                        ScrollingSpeed_Left += 1f;
+                        ScrollingSpeed_Left += ScrollingSpeed_Shuttle;
                         SetScrollingSpeed(playerScript, ScrollingSpeed_Left, ScreenSide.Left);
                     }
                     else if (playerScript.ScreenSize == "R")
                     {
-                        ScrollingSpeed_Right += 1f;
+                        ScrollingSpeed_Right += ScrollingSpeed_Shuttle;
                         SetScrollingSpeed(playerScript, ScrollingSpeed_Right, ScreenSide.Right);
                     }
                 }
                 else if (PowerUpTag == "lev5icons_clock")
                 {
                     audioSrc.PlayOneShot(audio_clock);
-                    Delta = -0.5f;
+                    Delta = ScrollingSpeed_Clock;
                     if (playerScript.ScreenSize == "L")
                     {
-                        ScrollingSpeed_Left += -0.5f;
+                        ScrollingSpeed_Left += ScrollingSpeed_Clock;
                         SetScrollingSpeed(playerScript, ScrollingSpeed_Left, ScreenSide.Left);
                     }
                     else if (playerScript.ScreenSize == "R")
                     {
-                        ScrollingSpeed_Right += -0.5f;
+                        ScrollingSpeed_Right += ScrollingSpeed_Clock;
                         SetScrollingSpeed(playerScript, ScrollingSpeed_Right, ScreenSide.Right);
                     }
                 }
@@ -2163,7 +2163,7 @@ public class Lev5Manager : MonoBehaviour
                 UnityEngine.Debug.Log("DIFF: " + newTimeDiff);
                 // The Delta passed here has to match the one used at pickup: -0.5 for clock and +1
                 // for shuttle. Otherwise resuming would leave the side at the wrong speed.
-                StartCoroutine(PowerUp_RestoreSpeed("L", -0.5f, item.PowerUpName, item, newTimeDiff));
+                StartCoroutine(PowerUp_RestoreSpeed("L", ScrollingSpeed_Clock, item.PowerUpName, item, newTimeDiff));
             }
         }
 
@@ -2180,7 +2180,7 @@ public class Lev5Manager : MonoBehaviour
                 item.StartTime = System.DateTime.Now;
 
                 UnityEngine.Debug.Log("DIFF: " + newTimeDiff);
-                StartCoroutine(PowerUp_RestoreSpeed("R", -0.5f, item.PowerUpName, item, newTimeDiff));
+                StartCoroutine(PowerUp_RestoreSpeed("R", ScrollingSpeed_Clock, item.PowerUpName, item, newTimeDiff));
             }
         }
 
@@ -2197,7 +2197,7 @@ public class Lev5Manager : MonoBehaviour
                 item.StartTime = System.DateTime.Now;
 
                 UnityEngine.Debug.Log("DIFF: " + newTimeDiff);
-                StartCoroutine(PowerUp_RestoreSpeed("L", 1f, item.PowerUpName, item, newTimeDiff));
+                StartCoroutine(PowerUp_RestoreSpeed("L", ScrollingSpeed_Shuttle, item.PowerUpName, item, newTimeDiff));
             }
         }
 
@@ -2214,7 +2214,7 @@ public class Lev5Manager : MonoBehaviour
                 item.StartTime = System.DateTime.Now;
 
                 UnityEngine.Debug.Log("DIFF: " + newTimeDiff);
-                StartCoroutine(PowerUp_RestoreSpeed("R", 1f, item.PowerUpName, item, newTimeDiff));
+                StartCoroutine(PowerUp_RestoreSpeed("R", ScrollingSpeed_Shuttle, item.PowerUpName, item, newTimeDiff));
             }
         }
     }

@@ -7,7 +7,7 @@ public class Lev5AchievementScript : MonoBehaviour {
 	public GameObject IconSprite;
 	
 	private Color GreenColor;
-	private Color Orangeolor;
+	private Color OrangeColor;
 	private Color RedColor;
 	private Color LockedColor;
 	
@@ -20,7 +20,7 @@ public class Lev5AchievementScript : MonoBehaviour {
 		PlayerPrefs.SetString("PowerUp_lev5icons_nopoints","Y");
 		
 		GreenColor = Lev5UtilityScript.ConvertColor(124,201,124,255);
-		Orangeolor = Lev5UtilityScript.ConvertColor(253,191,128,255);
+		OrangeColor = Lev5UtilityScript.ConvertColor(253,191,128,255);
 		RedColor = Lev5UtilityScript.ConvertColor(238,68,68,255);
 		LockedColor = Lev5UtilityScript.ConvertColor(148,148,148,255);
 		
@@ -34,14 +34,14 @@ public class Lev5AchievementScript : MonoBehaviour {
 		case "lev5icons_shield":
 			break;
 		case "lev5icons_shuttle":
-			IconColor = Orangeolor;
+			IconColor = OrangeColor;
 			break;
 		
 		case "lev5icons_clock":
 			break;
 		
 		case "lev5icons_lock":
-			IconColor = Orangeolor;
+			IconColor = OrangeColor;
 			break;
 		
 		case "lev5icons_point":
@@ -51,7 +51,7 @@ public class Lev5AchievementScript : MonoBehaviour {
 			break;
 		
 		case "lev5icons_cloud":
-			IconColor = Orangeolor;
+			IconColor = OrangeColor;
 			break;
 		
 		case "lev5icons_flag":

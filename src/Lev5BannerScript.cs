@@ -6,7 +6,7 @@ public class Lev5BannerScript : MonoBehaviour {
 	static private InterstitialAd interstitial;
 	
 	
-	public static void Request_Banenr () {
+	public static void Request_Banner () {
 		
 		
 		string adUnitId = "YOUR_BANNER_AD_UNIT_ID";

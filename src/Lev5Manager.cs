@@ -43,7 +43,7 @@ public class Lev5Manager : MonoBehaviour
     private AudioClip gameoversound;
     private AudioClip switchsound_left;
     private AudioClip switchsound_right;
-    private AudioClip shield_deactivaed_sound;
+    private AudioClip shield_deactivated_sound;
     private AudioClip shield_activated_sound;
     private AudioClip shuttle_sound;
     private AudioClip pause_sound;
@@ -163,7 +163,7 @@ public class Lev5Manager : MonoBehaviour
     private Stopwatch GameTimerGap = new Stopwatch();
 
     private Color PowerUp_GreenColor;
-    private Color PowerUp_Orangeolor;
+    private Color PowerUp_OrangeColor;
     private Color PowerUp_RedColor;
 
     private string savedLanguage;
@@ -250,7 +250,7 @@ public class Lev5Manager : MonoBehaviour
         audioGeneral = Camera.main.GetComponent<AudioListener>();
 
         PowerUp_GreenColor = Lev5UtilityScript.ConvertColor(124f, 201f, 124f, 255f);
-        PowerUp_Orangeolor = Lev5UtilityScript.ConvertColor(253f, 191f, 128f, 255f);
+        PowerUp_OrangeColor = Lev5UtilityScript.ConvertColor(253f, 191f, 128f, 255f);
         PowerUp_RedColor = Lev5UtilityScript.ConvertColor(238f, 68f, 68f, 255f);
 
         PlayerLeftScript = PlayerLeft.GetComponent<Lev5PlayerScript>();
@@ -397,7 +397,7 @@ public class Lev5Manager : MonoBehaviour
         gameoversound = Resources.Load("Audio/Effects/gameover_sound") as AudioClip;
         switchsound_left = Resources.Load("Audio/Effects/switchl") as AudioClip;
         switchsound_right = Resources.Load("Audio/Effects/switchr") as AudioClip;
-        shield_deactivaed_sound = Resources.Load("Audio/Effects/audio_point2") as AudioClip;
+        shield_deactivated_sound = Resources.Load("Audio/Effects/audio_point2") as AudioClip;
         shield_activated_sound = Resources.Load("Audio/Effects/shield_activated") as AudioClip;
         shuttle_sound = Resources.Load("Audio/Effects/audio_shuttle") as AudioClip;
         pause_sound = Resources.Load("Audio/Effects/pause") as AudioClip;
@@ -1041,7 +1041,7 @@ public class Lev5Manager : MonoBehaviour
         }
     }
 
-    private bool IsDivisble(int x, int n)
+    private bool IsDivisible(int x, int n)
     {
         return (x % n) == 0;
     }
@@ -1627,7 +1627,7 @@ public class Lev5Manager : MonoBehaviour
 
     public void PowerUp_Shield_Deactivated()
     {
-        audioSrc.PlayOneShot(shield_deactivaed_sound);
+        audioSrc.PlayOneShot(shield_deactivated_sound);
     }
 
     /// <summary>
@@ -1661,7 +1661,7 @@ public class Lev5Manager : MonoBehaviour
             case "lev5icons_lock":
                 {
                     txtPowerUp = Lev5UtilityScript.Get_Translation_Value("PowerUp6");
-                    PowerUpNotificationBackGround.GetComponent<Image>().color = PowerUp_Orangeolor;
+                    PowerUpNotificationBackGround.GetComponent<Image>().color = PowerUp_OrangeColor;
                     break;
                 }
             case "lev5icons_bolt":
@@ -1677,7 +1677,7 @@ public class Lev5Manager : MonoBehaviour
             case "lev5icons_cloud":
                 {
                     txtPowerUp = Lev5UtilityScript.Get_Translation_Value("PowerUp9");
-                    PowerUpNotificationBackGround.GetComponent<Image>().color = PowerUp_Orangeolor;
+                    PowerUpNotificationBackGround.GetComponent<Image>().color = PowerUp_OrangeColor;
                     break;
                 }
             case "lev5icons_flag":

@@ -48,8 +48,8 @@ public class Lev5MenuButtonScript : MonoBehaviour
             {
                 if (Input.GetMouseButtonDown(0))
                 {
-                    var tmp = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-                    RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(tmp), Vector2.zero);
+                    var mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+                    RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(mousePoint), Vector2.zero);
                     if (hit)
                     {
                         this.ExecuteAction(hit.transform.gameObject.name);

@@ -47,8 +47,8 @@ public class Lev5PlayerScript : MonoBehaviour
         this.collider = this.gameObject.GetComponent<BoxCollider2D>();
         // Range 1 to 7 with an exclusive top as cast here, so the particle material number is 1 to
         // 6.
-        int num = (int)RandomFromDistribution.RandomRangeLinear(1, 7, 0);
-        this.ParticleObject.GetComponent<Renderer>().material = Resources.Load<Material>("Themes/Cartoon/2round_particle" + num);
+        int particleNumber = (int)RandomFromDistribution.RandomRangeLinear(1, 7, 0);
+        this.ParticleObject.GetComponent<Renderer>().material = Resources.Load<Material>("Themes/Cartoon/2round_particle" + particleNumber);
 
         this.SetSprite_Default();
     }

@@ -384,13 +384,16 @@ public static class Scenes
         return go;
     }
 
-    private static void PlayerBall()
+    /// <summary>
+    /// The ball prefab that a cannon fires, registered as Prefab/ and its name.
+    /// </summary>
+    private static void Ball<T>(string name) where T : Component, new()
     {
-        GameObject ball = Make("PlayerBall", 0f, 0f, null, "Player");
+        GameObject ball = Make(name, 0f, 0f, null, "Player");
         Renderer(ball, Blank("ball"));
         Box(ball, 0.3f, 0.3f);
-        ball.AddComponent<BallScript>();
-        Engine.RegisterPrefab("Prefab/PlayerBall", ball);
+        ball.AddComponent<T>();
+        Engine.RegisterPrefab("Prefab/" + name, ball);
     }
 
     private static void Cannons(float y)
@@ -403,7 +406,7 @@ public static class Scenes
     {
         MainCamera().AddComponent<CameraScript>();
         Make("Canvas").AddComponent<MenuScript>();
-        PlayerBall();
+        Ball<BallScript>("PlayerBall");
         Cannons(-3f);
         Solid("CannonLeftHigh", -2.6f, 1f, 0.4f, 0.4f, "LeftCannons").AddComponent<CannonScript>();
         Solid("CannonRightMiddle", 2.6f, -1f, 0.4f, 0.4f, "RightCannons").AddComponent<CannonScript>();
@@ -417,7 +420,7 @@ public static class Scenes
     private static void Level2()
     {
         MainCamera().AddComponent<Camera2Script>();
-        PlayerBall();
+        Ball<BallScript>("PlayerBall");
         Cannons(-3f);
         GameObject line = Solid("Line", 0f, 0.5f, 5f, 0.2f, "Line");
         GameObject box = Solid("BoxPrefab", 0f, 0f, 0.9f, 0.9f, "Box");
@@ -432,7 +435,7 @@ public static class Scenes
     private static void Level3()
     {
         MainCamera();
-        PlayerBall();
+        Ball<BallScript>("PlayerBall");
         Lev3LevelManager manager = Make("LevelManager").AddComponent<Lev3LevelManager>();
         manager.TimeText = Label("TimeText");
         Solid("CannonLeft", -2.6f, -3f, 0.4f, 0.4f).AddComponent<Lev3CannonManager>();
@@ -473,10 +476,6 @@ public static class Scenes
         box.AddComponent<BoxCollider2D>();
         box.AddComponent<Lev4LinePrefab>();
         Engine.RegisterPrefab("Prefab/LinePrefab4", box);
-        GameObject ball = Make("Player4", 0f, 0f, null, "Player");
-        Renderer(ball, Blank("ball"));
-        Box(ball, 0.3f, 0.3f);
-        ball.AddComponent<Lev4BallScript>();
-        Engine.RegisterPrefab("Prefab/Player4", ball);
+        Ball<Lev4BallScript>("Player4");
     }
 }

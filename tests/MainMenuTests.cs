@@ -5,11 +5,6 @@ using Xunit;
 
 public class MainMenuTests
 {
-    private static float Y(string name)
-    {
-        return Program.Find(name).transform.position.y;
-    }
-
     private static bool Shown(string name)
     {
         return Engine.Objects.First(g => g.name == name).GetComponent<SpriteRenderer>().enabled;
@@ -22,7 +17,7 @@ public class MainMenuTests
         PlayerPrefs.SetString("Language", "en");
         Engine.Load("MainMenu");
         Play.Run("wait 3");
-        Assert.Equal(new[] { 2.5f, 1.0f, -0.5f, -2.0f, -4.0f }, new[] { "MenuStart", "MenuPowerUps", "MenuLeaderboard", "MenuOption", "MenuQuit" }.Select(Y));
+        Assert.Equal(new[] { 2.5f, 1.0f, -0.5f, -2.0f, -4.0f }, new[] { "MenuStart", "MenuPowerUps", "MenuLeaderboard", "MenuOption", "MenuQuit" }.Select(Play.Y));
         Assert.True(Program.Find("Camera").GetComponent<Lev5MainSceneScript>().bEndStart);
         Assert.True(Shown("MenuStart_EN"));
         Assert.False(Shown("MenuStart_IT"));
@@ -41,9 +36,9 @@ public class MainMenuTests
         Play.Start("MainMenu");
         PlayerPrefs.SetInt("RadomSeed", 77);
         Play.Run("wait 3", "tap MenuStart", "wait 4");
-        Assert.Equal(-8f, Y("MenuStart"));
-        Assert.Equal(2.5f, Y("MenuArcade"));
-        Assert.Equal(-4f, Y("MenuBack"));
+        Assert.Equal(-8f, Play.Y("MenuStart"));
+        Assert.Equal(2.5f, Play.Y("MenuArcade"));
+        Assert.Equal(-4f, Play.Y("MenuBack"));
         Play.Run("tap MenuArcade");
         for (int i = 0; i < 120 && !Program.Find("LoadingPanel"); i++)
         {
@@ -63,8 +58,8 @@ public class MainMenuTests
         Play.Run("wait 3", "tap MenuStart", "wait 3", "key Escape", "wait 0.1");
         Assert.False(Engine.QuitAsked);
         Play.Run("tap MenuBack", "wait 4");
-        Assert.Equal(2.5f, Y("MenuStart"));
-        Assert.Equal(-4f, Y("MenuQuit"));
+        Assert.Equal(2.5f, Play.Y("MenuStart"));
+        Assert.Equal(-4f, Play.Y("MenuQuit"));
         Play.Run("tap MenuStart", "wait 3", "tap MenuTimeAttack", "wait 2");
         Assert.Equal("TimeAttack", PlayerPrefs.GetString("GameType"));
         Assert.Equal("PlayerSelection", Play.Scene);
@@ -86,7 +81,7 @@ public class MainMenuTests
     {
         Play.Start("MainMenu");
         Play.Run("wait 3", "tap VersionText", "wait 2");
-        Assert.Equal(2.5f, Y("MenuStart"));
+        Assert.Equal(2.5f, Play.Y("MenuStart"));
         Assert.False(Engine.QuitAsked);
         Play.Run("tap MenuQuit", "wait 2");
         Assert.True(Engine.QuitAsked);
@@ -103,7 +98,7 @@ public class MainMenuTests
         Assert.NotNull(Program.Find("GooglePlayPanel"));
         Assert.StartsWith("Sign in to post scores", Play.Text("SignInMessage"));
         Play.Run("tap MenuStart", "wait 2");
-        Assert.Equal(2.5f, Y("MenuStart"));
+        Assert.Equal(2.5f, Play.Y("MenuStart"));
         Play.Run("send Camera ClosePopupGooglePlay", "tap MenuChallenges", "wait 0.1");
         Assert.NotNull(Program.Find("GooglePlayPanel"));
 

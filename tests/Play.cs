@@ -65,6 +65,14 @@ public static class Play
         return Program.Lookup(name).GetComponent<T>();
     }
 
+    /// <summary>
+    /// The height of the first active object of that name.
+    /// </summary>
+    public static float Y(string name)
+    {
+        return Program.Find(name).transform.position.y;
+    }
+
     public static string Text(string name)
     {
         return Get<UnityEngine.UI.Text>(name).text;

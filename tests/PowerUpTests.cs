@@ -130,9 +130,9 @@ public class PowerUpTests
         Start();
         Endless.Take("cloud", false);
         Endless.Dodge(2.6f);
-        Assert.Equal(-4f, Program.Find("FogRight").transform.position.y, 3);
+        Assert.Equal(-4f, Play.Y("FogRight"), 3);
         Endless.Dodge(5f);
-        Assert.Equal(-15f, Program.Find("FogRight").transform.position.y, 3);
+        Assert.Equal(-15f, Play.Y("FogRight"), 3);
     }
 
     [Fact]

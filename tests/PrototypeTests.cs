@@ -11,11 +11,6 @@ public class PrototypeTests
         return Engine.Objects.LastOrDefault(g => g.name == name);
     }
 
-    private static float Y(string name)
-    {
-        return Program.Find(name).transform.position.y;
-    }
-
     [Fact]
     public void Level1BallsFlyToTheMiddleAndEndByWhatTheyHit()
     {
@@ -44,15 +39,15 @@ public class PrototypeTests
     public void Level1LineMovesDownAndTurnsABallRed()
     {
         Play.Start("Level1");
-        Assert.Equal(4f, Y("Line"));
+        Assert.Equal(4f, Play.Y("Line"));
         Play.Run("wait 1.95", "tap CannonLeft", "wait 0.1");
         Assert.Equal(Color.red, Ball().GetComponent<SpriteRenderer>().color);
         Play.Run("wait 0.95");
-        Assert.InRange(Y("Line"), -6.1f, -5.9f);
+        Assert.InRange(Play.Y("Line"), -6.1f, -5.9f);
         Play.Run("wait 3");
-        Assert.InRange(Y("Line"), -16.1f, -15.9f);
+        Assert.InRange(Play.Y("Line"), -16.1f, -15.9f);
         Play.Run("key Escape", "wait 0.05");
-        Assert.True(Y("Line") > 3.5f);
+        Assert.True(Play.Y("Line") > 3.5f);
         Play.Run("send Canvas LoadScene Level3", "wait 0.05");
         Assert.Equal("Level3", Play.Scene);
     }
@@ -64,14 +59,14 @@ public class PrototypeTests
         Play.Run("wait 0.35");
         GameObject box = Program.Find("Box1");
         Assert.Equal(Program.Find("Line").transform, box.transform.parent);
-        Assert.Equal(1f, Y("Generator"), 3);
+        Assert.Equal(1f, Play.Y("Generator"), 3);
         Assert.Contains("UnityEngine.Sprite", Play.Printed);
         Play.Run("wait 0.3");
         Assert.NotNull(Program.Find("Box2"));
-        float offset = box.transform.position.y - Y("Line");
+        float offset = box.transform.position.y - Play.Y("Line");
         Play.Run("wait 2.35");
-        Assert.InRange(Y("Line"), -9.6f, -9.4f);
-        Assert.Equal(offset, box.transform.position.y - Y("Line"), 3);
+        Assert.InRange(Play.Y("Line"), -9.6f, -9.4f);
+        Assert.Equal(offset, box.transform.position.y - Play.Y("Line"), 3);
         Play.Run("wait 0.5");
         Assert.Null(Program.Find("Generator"));
         Play.Run("key Escape", "wait 0.05");
@@ -135,7 +130,7 @@ public class PrototypeTests
     /// </summary>
     private static void FireThrough(string kind)
     {
-        float y = Program.Find("CannonLeft").transform.position.y;
+        float y = Play.Y("CannonLeft");
         for (int i = 0; i < 60 * 120; i++)
         {
             List<GameObject> boxes = Boxes();
@@ -174,7 +169,7 @@ public class PrototypeTests
         // Placed before the last box's step of this frame: one step's worth further down.
         Assert.Equal((Height(boxes[19]) + Height(first)) / 2f + 0.05f, boxes[19].transform.position.y - first.transform.position.y, 3);
         Play.Run("key Escape", "wait 0.05");
-        Assert.InRange(Program.Find("LinePrefab_1").transform.position.y, top - 0.2f, top + 0.2f);
+        Assert.InRange(Play.Y("LinePrefab_1"), top - 0.2f, top + 0.2f);
 
         Play.Run("wait 0.45");
         Assert.Equal("15.4 s", Play.Text("TimeText"));

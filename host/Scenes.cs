@@ -441,7 +441,7 @@ public static class Scenes
         Solid("CannonLeft", -2.6f, -3f, 0.4f, 0.4f).AddComponent<Lev3CannonManager>();
         Solid("CannonRight", 2.6f, -3f, 0.4f, 0.4f).AddComponent<Lev3CannonManager>();
         Solid("TopTrigger", 0f, 6.5f, 6f, 0.2f, "Untagged", true);
-        GameObject line = Make("LinePrefab");
+        GameObject line = Make("LinePrefab", 0f, 0f, null, "Box");
         line.transform.localScale = new Vector3(0.4f, 0.4f, 1f);
         line.AddComponent<SpriteRenderer>();
         Box(line, 2.56f, 2.56f);

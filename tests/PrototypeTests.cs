@@ -98,6 +98,18 @@ public class PrototypeTests
         Assert.Equal("15.9", Play.Text("TimeText"));
     }
 
+    [Fact]
+    public void Level3BallStopsRedAtTheRisingBoxesAndIsGoneHalfASecondLater()
+    {
+        Play.Start("Level3");
+        Play.Run("wait 3", "send CannonLeft CannonLeft_Click", "wait 0.3");
+        GameObject ball = Program.Find("PlayerBall(Clone)");
+        Assert.True(ball.transform.position.x < 0f);
+        Assert.Equal(Color.red, ball.GetComponent<SpriteRenderer>().color);
+        Play.Run("wait 0.5");
+        Assert.Null(Program.Find("PlayerBall(Clone)"));
+    }
+
     /// <summary>
     /// Runs the timer on to magenta, red and 0.0, after which the box stands still.
     /// </summary>

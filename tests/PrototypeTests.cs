@@ -103,11 +103,11 @@ public class PrototypeTests
     {
         Play.Start("Level3");
         Play.Run("wait 3", "send CannonLeft CannonLeft_Click", "wait 0.3");
-        GameObject ball = Program.Find("PlayerBall(Clone)");
+        GameObject ball = Ball();
         Assert.True(ball.transform.position.x < 0f);
         Assert.Equal(Color.red, ball.GetComponent<SpriteRenderer>().color);
         Play.Run("wait 0.5");
-        Assert.Null(Program.Find("PlayerBall(Clone)"));
+        Assert.False(ball);
     }
 
     /// <summary>
